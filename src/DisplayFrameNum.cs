@@ -1,0 +1,15 @@
+using UnityEngine;
+/// <summary>
+/// Shows the frame number exactly as FrameChanged passes it.
+/// </summary>
+public class DisplayFrameNum : MonoBehaviour {
+    UILabel labelToDisplay;
+    void Awake() {
+        labelToDisplay = GetComponent<UILabel>();
+        GameEventManager.FrameChanged += FrameChanged;
+    }
+
+    void FrameChanged(int integer) {
+        labelToDisplay.text = integer.ToString();
+    }
+}

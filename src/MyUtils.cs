@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class MyUtils {
+	
+	/// <summary>
+	/// Stores |offset / step| truncated into a byte, so the sign is lost and a result above 255
+	/// does not fit. For example, -0.123 with a step of 0.0615 gives 2.
+	/// </summary>
+	public static byte PackFloat(float offset , float step){
+		float tVal = offset / step;
+		if( tVal < 0 ){
+			tVal = -tVal;
+		}
+		return (byte) tVal;
+	}
+	
+	/// <summary>
+	/// Gives back a non-negative value, so the caller must restore any sign.
+	/// </summary>
+	public static float UnPackByte(byte offset , float step){
+		return offset * step;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds prefab references that are assigned in the scene.
+/// </summary>
+public class Prefabs : MonoBehaviour
+{
+    public GameObject CharacterPrefab;
+    public GameObject PathCtrlrPrefab;
+    public GameObject CharPosPrefab;
+}

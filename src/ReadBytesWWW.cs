@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+using System.IO;
+
+public class ReadBytesWWW : MonoBehaviour
+{
+	string path;
+	string url = "http://downloads.example/animations/onHorse.a01";
+	string fileName = "onHorse";
+	string fileExtens = ".a01";
+	string slash = "/";
+//---------------- ----------- ----------- ----------- -----------	
+	void Start () {
+		path = Application.persistentDataPath;
+
+	}//end Start()
+	
+	void OnClick(){
+		// Started by name, so it can also be stopped by that name.
+		StartCoroutine("DownloadAnim");
+	}//end OnClick()
+	
+	/// <summary>
+	/// Downloads the animation and writes it to persistentDataPath as fileName plus fileExtens.
+	/// </summary>
+	IEnumerator DownloadAnim(){
+		WWW www = new WWW(url);
+		yield return www;
+		print(www.bytes.Length.ToString());
+		BinaryWriter Writer = new BinaryWriter(File.OpenWrite(path + slash + fileName + fileExtens));
+        Writer.Write(www.bytes);
+        Writer.Close();
+	}//end DownloadAnim
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so attaching it adds no behaviour.
+/// </summary>
+public class iOS_imgCtrlr : MonoBehaviour {
+}
