@@ -38,9 +38,8 @@ public class CaptureCtrlr : MonoBehaviour {
 				// Frames run 1 to framesInScene, so a 64-frame scene adds 64 frames before
 				// recording stops.
 				if (currFrameInd <= framesInScene) {
-					StartCoroutine (baKnoCapture.AddFrame ());
-					// Phase none parks the state machine until something else sets the next phase
-					// after AddFrame.
+					// Phase none waits while the frame is added; AddFrame then hands on to prepareFrame.
+					StartCoroutine (AddFrame ());
 					TimelineClass.PhaseOfRecord = RecordPhase.none;
 				} else {
 					SM.MenuCtrlrScript.StopRecording ();
@@ -57,6 +56,11 @@ public class CaptureCtrlr : MonoBehaviour {
 				break;
 			}
 		}
+	}
+//********************************************************//
+	IEnumerator AddFrame () {
+		yield return baKnoCapture.AddFrame ();
+		TimelineClass.PhaseOfRecord = RecordPhase.prepareFrame;
 	}
 //********************************************************//
 	private void StartCapture ( ){

@@ -38,7 +38,7 @@ public class GrabBody : MonoBehaviour, ITarget
 
     public void OnMouseDrag()
     {
-		if (SM.wasTransform && SM.EditMode == EditModes.Animate) 
+		if (SM.wasTransform && SM.EditMode == EditModes.AnimationEdit) 
 		{
 			Vector3 curScreenPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z);
 

@@ -360,9 +360,9 @@ public class MenuCtrlr : MonoBehaviour
     int modeInd = (int)SM.EditMode;
     if(fwd)
     {
-      // Wraps forward through the edit modes; the last two enum values are left out of the cycle,
-      // so the enum must keep those two entries at its end.
-      if(modeInd < System.Enum.GetNames (typeof(EditModes)).Length - 2)// - 2 to exept IsMenu and NoMode
+      // Wraps forward through the edit modes; Length - 2 is the last of them, as IsMenu stays the
+      // last enum entry, out of the cycle.
+      if(modeInd < System.Enum.GetNames (typeof(EditModes)).Length - 2)
       {
         modeInd++;
       }
@@ -379,9 +379,8 @@ public class MenuCtrlr : MonoBehaviour
       }
       else
       {
-        // Going back from the first mode wraps to index Length - 2, which lands on IsMenu or
-        // NoMode unless it is reduced by one more; keep this in step with the forward bound above.
-        modeInd = System.Enum.GetNames (typeof(EditModes)).Length - 2;// - 2 to exept IsMenu and NoMode
+        // Going back from the first mode wraps to the last edit mode.
+        modeInd = System.Enum.GetNames (typeof(EditModes)).Length - 2;
       }
     }
     SM.EditMode = (EditModes)modeInd;

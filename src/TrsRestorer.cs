@@ -34,7 +34,7 @@ public class TrsRestorer : MonoBehaviour {
 		txtLines.Clear ();
 	}
 
-	public void RestoreTrs (int persType, Transform[] bonesToRestore, int bonesCount) {
+	public void RestoreTrs (int persType, Transform[] bonesToRestore, int bonesCount = 0) {
 		// The loop count always comes from Constansts.ByteBoneNames, so bonesToRestore must hold
 		// at least that many transforms.
 		bonesCount = Constansts.ByteBoneNames.Length;

@@ -4,7 +4,8 @@ using UnityEngine;
 public enum PanType
 {
 	Pan,
-	Transformation
+	Transformation,
+	ScrollFiles
 }
 
 public enum TransformationType
@@ -12,7 +13,9 @@ public enum TransformationType
 	trNone,
 	trScale,
 	trRotate,
-	trMove
+	trMove,
+	rotation,
+	translation
 }
 
 public class zoomer : MonoBehaviour {

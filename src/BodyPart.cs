@@ -1,0 +1,8 @@
+public enum BodyPart
+{
+	torso,
+	leftArm,
+	rightArm,
+	leftLeg,
+	rightLeg
+}

@@ -1,0 +1,6 @@
+public enum PickImageFor
+{
+	panorama,
+	mc_user_skin,
+	mc_blocks
+}

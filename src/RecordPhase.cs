@@ -1,0 +1,7 @@
+public enum RecordPhase
+{
+	none = 0,
+	start,
+	prepareFrame,
+	captureFrame
+}

@@ -1,0 +1,6 @@
+public enum ReplayAction
+{
+	ReplayKitNativeUIVis,
+	NativeUIDown,
+	ShowPrev
+}
