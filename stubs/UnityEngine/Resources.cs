@@ -53,6 +53,7 @@ namespace UnityEngine
             }
             var obj = (Object)Activator.CreateInstance(type, true);
             obj.name = name;
+            if (obj is Material m) m.mainTexture = new Texture2D(2, 2) { name = name };
             return obj;
         }
 

@@ -13,21 +13,22 @@ namespace UnityEngine
         static readonly HttpClient http = new HttpClient();
 
         readonly Task<byte[]> load;
-        readonly bool local;
         readonly int startFrame = Time.frames;
         bool waited;
 
         public WWW(string url)
         {
-            local = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase);
-            if (!local) { load = http.GetByteArrayAsync(url); return; }
+            if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) { load = http.GetByteArrayAsync(url); return; }
             try { load = Task.FromResult(File.ReadAllBytes(url.Substring("file://".Length))); }
             catch (Exception e) { load = Task.FromException<byte[]>(e); }
         }
 
-        // As in Unity, a local file is ready from the next frame on, and asking for its data earlier
-        // waits for it; a download is ready when its request completes.
-        public bool isDone => load.IsCompleted && (!local || waited || Time.frames != startFrame);
+        // A load is ready from the next frame on, which then waits for it, so that runs repeat exactly;
+        // asking for its data earlier waits for it too, as Unity does for a local file.
+        public bool isDone
+        {
+            get { if (Time.frames != startFrame) Wait(); return waited; }
+        }
 
         public byte[] bytes => Wait() ? load.Result : new byte[0];
         public string text => Encoding.UTF8.GetString(bytes);
