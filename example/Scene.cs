@@ -105,7 +105,7 @@ static class Scene
         // The number: tapping it selects the character, dragging it moves the whole character.
         var number = Obj("Number", ch, typeof(TextMesh), typeof(MeshRenderer), typeof(BoxCollider), typeof(GrabBody));
         number.transform.localPosition = new Vector3(0, 1, 0);
-        Get<GrabBody>(number).Body = ch.transform;
+        Get<GrabBody>(number).Body = Bone(ch, 0).transform;
 
         GameObject Handle(string name, params GameObject[] chain)
         {

@@ -598,10 +598,10 @@ public class AnimsController : MonoBehaviour {
 			// Deleting the last frame first steps back one frame, so currFrameInd stays in range.
 			if(currFrameInd >= CurrAnimFramesCount - 1) {
 				currFrameInd--;
-				SetPoseToIntFrame(currFrameInd);
 			}
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].RotsFramesList.RemoveAt(delFrame);
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].PosFramesList.RemoveAt(delFrame);
+			SetPoseToIntFrame(currFrameInd);
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].IsSaved = false;
 			GameEventManager.TriggerFramesCountChanged(CurrAnimFramesCount);
 			SM.BtnsCtrlr.ActivateFramesMontBtns();

@@ -148,20 +148,9 @@ public class Chunk : MonoBehaviour {
 		uvs.Add(new Vector2(uvCorner.x + step, uvCorner.y));
 
 		// Swaps the winding so the face points the other way.
-		if(reversed) {
-			tris.Add(index);
-			tris.Add(index + 1);
-			tris.Add(index + 2);
-			tris.Add(index + 2);
-			tris.Add(index + 3);
-			tris.Add(index);
-		} else {
-			tris.Add(index + 1);
-			tris.Add(index);
-			tris.Add(index + 2);
-			tris.Add(index + 3);
-			tris.Add(index + 2);
-			tris.Add(index);
+		int[] order = reversed ? new[] { 0, 1, 2, 2, 3, 0 } : new[] { 1, 0, 2, 3, 2, 0 };
+		foreach(int vert in order) {
+			tris.Add(index + vert);
 		}
 	}
 }

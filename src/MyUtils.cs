@@ -3,7 +3,7 @@ using UnityEngine;
 public class MyUtils {
 	
 	/// <summary>
-	/// Stores |offset / step| truncated into a byte, so the sign is lost and a result above 255
+	/// Stores |offset / step| rounded into a byte, so the sign is lost and a result above 255
 	/// does not fit. For example, -0.123 with a step of 0.0615 gives 2.
 	/// </summary>
 	public static byte PackFloat(float offset , float step){
@@ -11,7 +11,7 @@ public class MyUtils {
 		if( tVal < 0 ){
 			tVal = -tVal;
 		}
-		return (byte) tVal;
+		return (byte) (tVal + 0.5f);
 	}
 	
 	/// <summary>

@@ -1017,8 +1017,8 @@ public class SM : MonoBehaviour
 	public static PickImageBtn GetChMapBtn;
 
 	/// <summary>
-	/// Toggles whether the animation moves along a path. Turning it on appends two nodes at 1 and 2
-	/// units ahead in Z. Turning it off removes the two nodes after the start node, the higher
+	/// Toggles whether the animation moves along a path. Turning it on inserts two nodes after the
+	/// start node, at 1 and 2 units ahead in Z. Turning it off removes those two nodes, the higher
 	/// index first so the lower one does not shift.
 	/// </summary>
 	public static bool ChangeAnimMovMode (int animId)
@@ -1034,10 +1034,10 @@ public class SM : MonoBehaviour
 		List<Vector3> positions = AnimsPaths [charId].PathNodePoses;
 		if (anim.OnPath) {
 
-			positions.Add (new Vector3 (AnimsControllers [charId].transform.position.x,
+			positions.Insert (startPosInd + 1, new Vector3 (AnimsControllers [charId].transform.position.x,
 				AnimsControllers [charId].transform.position.y,
 				AnimsControllers [charId].transform.position.z + 1));
-			positions.Add (new Vector3 (AnimsControllers [charId].transform.position.x,
+			positions.Insert (startPosInd + 2, new Vector3 (AnimsControllers [charId].transform.position.x,
 				AnimsControllers [charId].transform.position.y,
 				AnimsControllers [charId].transform.position.z + 2));
 		} else {

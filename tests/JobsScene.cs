@@ -1,0 +1,135 @@
+using System.IO;
+using Xunit;
+using static App;
+using static JobsPose;
+
+// Jobs J8..J14 of shared/jobs.md, each run through the example as a user runs it.
+public class JobsScene
+{
+    const string Grid = "UI/Anims/Grids/AnimGrid_1/", M = "UI/Menu/", Next = "tap UI/Menu/PanelNav/NextPanelBtn\n", Item = "tap UI/Menu/Items/Grid/",
+        Arm0 = "Character_0/floor_Bone/spine_Bone/chest_Bone/upper_arm_Bone_", Prop0 = Arm0 + "R/forearm_Bone_R/rHandProp";
+
+    [Fact]
+    public void J08_ghosts_show_the_neighbouring_frames()
+    {
+        const string g = "/floor_Bone/spine_Bone/chest_Bone/upper_arm_Bone_L";
+        var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {Fr}GhostPrevBtn\ntap {Fr}GhostNextBtn" +
+            $"\nshow Ghost_0\nshow Ghost_1\nshow Ghost_0{g}\nshow Ghost_1{g}\ntap {Fr}NextFrameBtn\nshow Ghost_0{g}\nshow Ghost_1{g}");
+        Is(o, "Ghost_0", "active", "True");
+        Is(o, "Ghost_1", "active", "True");
+        Is(o, "Ghost_0" + g, "rot", "(0, 0, 93.83)", "(0, 0, 46.915)"); // frames 1, then 2
+        Is(o, "Ghost_1" + g, "rot", "(0, 0, 0)", "(0, 0, 93.83)"); // frames 3, then 1
+    }
+
+    [Fact]
+    public void J09_animation_queue_names_paths_and_start_positions()
+    {
+        const string node = "PathController_1/Node_2", files = "UI/Files/Browser/";
+        var (o, _) = Run($"{Paths}tap {Grid}00\nshow Character_1\ndrag PosController_1 100 0\nshow Character_1\ntap UI/NewDelAnim/NewAnimBtn" +
+            $"\ntap {Grid}01\ntap {Grid}01/Mode\nshow {Grid}01/Mode\nshow {node}\ndrag {node} 200 0\nshow {node}\ntype UI/Anims/AnimNameInput Walk\nshow {Grid}01/Name" +
+            $"\ntap UI/SaveSceneBtn\ntap UI/CallFilesBtn\ntap {files}List/Grid/Walk\ntap {files}AddAnimBtn\nshow {Grid}02/Name\ntap UI/CallFilesBtn\nshow {Grid[..^1]}" +
+            $"\ntap UI/PlayBtn\nframes 30\nshow Character_1\ntap UI/PlayBtn\ntap UI/NewDelAnim/DelLastAnimBtn\nshow {Grid[..^1]}");
+        var at = Gets(o, "Character_1", "pos");
+        Assert.NotEqual(at[0], at[1]); // the start position was dragged
+        Assert.NotEqual(at[1], at[2]); // the queue walked the path
+        Is(o, Grid + "01/Mode", "sprite", "onPath");
+        Assert.NotEqual(Gets(o, node, "pos")[0], Get(o, node, "pos"));
+        Is(o, Grid + "01/Name", "text", "Walk");
+        Is(o, Grid + "02/Name", "text", "Walk"); // added from the files list
+        Is(o, Grid[..^1], "children", "00,01,02", "00,01");
+    }
+
+    [Fact]
+    public void J10_characters_add_up_to_four_select_and_delete()
+    {
+        const string add = "UI/Chars/AddCharBtn", del = "UI/Chars/DelCharBtn";
+        var (o, _) = Run($"tap {add}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_0/1\nshow Character_0/1" +
+            $"\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\ntap {del}\nshow Character_1\nshow {del}");
+        Is(o, add, "active", "False", "True"); // four at most
+        Is(o, "Character_3", "active", "True", "False"); // delete hides the last
+        Is(o, "Character_0/1", "color", "(1, 0, 0, 1)"); // selected
+        Is(o, "Character_1", "active", "False");
+        Is(o, del, "active", "False"); // one stays
+    }
+
+    [Fact]
+    public void J11_menu_items_change_character_and_object()
+    {
+        string img = NewDir() + "/wide.png", hat = "Character_0/floor_Bone/spine_Bone/chest_Bone/neck_Bone/head_Bone/hat", size = $"tap {M}SizeTweak/SizePlusBtn\n";
+        File.WriteAllBytes(img, Png(4, 2));
+        var (o, d) = Run($"tap UI/Chars/DelCharBtn\n{Menu}{Next}frames 10\n{size}drag {M}Items/Grid/char01 -150 0\n{Item}char03\n{Next}frames 10" +
+            $"\ndrag {M}Items/Grid/stick 150 0\n{Item}mcPickaxe\n{size}{size}tap {M}UvOffset/UvDownBtn\ntap {M}UvOffset/UvDownBtn\ntap {M}HandBtn\n{Item}stick" +
+            $"\n{Next}frames 10\n{Item}ball\ntap {M}Objects/ColorBtn\ntap {M}Objects/ColorBtn\nshow FreeObject/Mesh\n{Next}frames 10\n{Item}skin02\n{Next}{Next}{Next}frames 10" +
+            $"\ndrag {M}Items/Grid/cap 150 0\n{Item}helmet\ntap {M}Hats/HatPos/HatUpBtn\n{size}{Menu}show Character_0/body_geo\nshow {hat}\nshow {Arm0}L/forearm_Bone_L/lHandProp" +
+            $"\nshow {Prop0}\ntap UI/SaveSceneBtn\n{Menu}{Next}{Next}{Next}{Next}frames 10\ndrag {M}Items/Grid/ball 150 0\n{Item}flyBall\ntap {M}Objects/ImageBtn\npick {img}\nshow FreeObject/Mesh");
+        Assert.StartsWith("mcSkin", Get(o, "Character_0/body_geo", "material")); // character type 3
+        Assert.StartsWith("mcItems", Get(o, Prop0, "material")); // the pickaxe,
+        Is(o, Arm0 + "L/forearm_Bone_L/lHandProp", "material", "wood"); // a stick in the left hand
+        Assert.Equal("(0, 1, 0, 1)", Gets(o, "FreeObject/Mesh", "color")[0]); // the ball, coloured
+        Is(o, hat, "material", "metal"); // the helmet, raised and bigger
+        Is(o, hat, "pos", "(-0.6, 4.65, 0)");
+        Is(o, hat, "scale", "(1.1, 1.1, 1.1)");
+        // type 3, skin02, in-app, limbs 60, pickaxe, stick, scales 1.2 and 1, offsets 2 steps and 0, helmet
+        Assert.Equal(new byte[] { 3, 1, 0, 6, 4, 2, 12, 10, 2, 0, 3 }, FirstCharacter(d + "/Scenes/Scene_00.sc2"));
+        Assert.Equal(img, File.ReadAllText(d + "/pImage.txt").Trim()); // the fly-ball image, kept,
+        Assert.Equal("(1, 0.5, 1)", Get(o, "FreeObject/Mesh", "scale")); // and its aspect
+    }
+
+    [Fact]
+    public void J12_user_skins_and_props_from_the_gallery()
+    {
+        string dir = NewDir(), us = M + "UserSkins/";
+        File.WriteAllBytes(dir + "/skin.png", Png(64, 32));
+        File.WriteAllBytes(dir + "/a.png", Png(16, 16));
+        File.WriteAllBytes(dir + "/b.png", Png(16, 16));
+        var (o, d) = Run($"tap UI/Chars/DelCharBtn\n{Menu}{Next}frames 10\ndrag {M}Items/Grid/char01 -150 0\n{Item}char03\n{Next}{Next}{Next}{Next}frames 10" +
+            $"\ntap {us}AddBtn\npick {dir}/skin.png\ntap {us}Grid/0\n{Next}frames 10\ntap {us}AddBtn\npick {dir}/a.png\ntap {us}AddBtn\npick {dir}/b.png" +
+            $"\nshow {us}Grid\ntap {us}Grid/1\nshow {Prop0}\ntap {us}DelBtn\nshow {us}Grid\n{Menu}tap UI/SaveSceneBtn");
+        Assert.True(File.Exists(d + "/mcSkins/skin.png"));
+        Assert.True(File.Exists(d + "/propMaps/a.png"));
+        Assert.False(File.Exists(d + "/propMaps/b.png")); // deleted
+        Is(o, us + "Grid", "children", "0,1", "0");
+        Assert.StartsWith("UserProp", Get(o, Prop0, "material")); // built from the image
+        var saved = FirstCharacter(d + "/Scenes/Scene_00.sc2");
+        Assert.Equal(new byte[] { 0, 1 }, saved[1..3]); // user skin 0,
+        Assert.Equal(101, saved[4]); // user prop 0 in the right hand
+    }
+
+    [Fact]
+    public void J13_terrain_bricks_lands_and_user_block_map()
+    {
+        const string l = "UI/Land/", back = "tap UI/EditModeBackBtn\n";
+        string map = NewDir() + "/blocks.png";
+        File.WriteAllBytes(map, Png(16, 16));
+        var (o, d) = Run($"{back}tap {l}TexturesBtn\ntap {l}Palette\ntap {l}AddBrickBtn\ndrag BrickCursor/Handle 100 0\ntap {l}AddBrickBtn\ntap {l}DelBrickBtn" +
+            $"\n{Paths}{back}type {l}LandNameInput Hill\ntap {l}NewLandBtn\ntap {l}AddBrickBtn\ntap {l}BlockMapBtn\npick {map}\nshow {l}BlockMapBtn\ntap UI/EditModeFwdBtn");
+        // the cursor's cell (10, 1, 12) got the palette's middle brick, the next cell lost its brick
+        byte[] land = File.ReadAllBytes(d + "/Chunks/Land_00.chn"), hill = File.ReadAllBytes(d + "/Chunks/Hill.chn");
+        Assert.Equal(new byte[] { 45, 0, 45 }, new[] { land[(10 * 8 + 1) * 20 + 12], land[(11 * 8 + 1) * 20 + 12], hill[(11 * 8 + 1) * 20 + 12] });
+        Assert.True(File.Exists(d + "/ChunkMap.png"));
+        Is(o, l + "BlockMapBtn", "sprite", "DelBtn");
+
+        (o, _) = Run($"{back}show {l}LandNameInput\ntap {l}LandFwdBtn\nshow {l}LandNameInput\ntap {l}LandBackBtn\nshow {l}LandNameInput\ntap {l}BlockMapBtn\nshow {l}BlockMapBtn", d);
+        var names = Gets(o, l + "LandNameInput", "value");
+        Assert.Equal("Land_00", names[0]);
+        Assert.NotEqual(names[1], names[2]);
+        Assert.All(names, n => Assert.Contains(n, new[] { "Land_00", "Hill" }));
+        Is(o, l + "BlockMapBtn", "sprite", "openA"); // the user map, deleted
+        Assert.False(File.Exists(d + "/ChunkMap.png"));
+    }
+
+    [Fact]
+    public void J14_camera_orbits_moves_and_zooms_within_limits()
+    {
+        const string nav = "UI/Navig/", cam = "CamRig/CamPitch/MainCamera";
+        var (o, _) = Run($"{Paths}pinch 40\npinch 40\nshow {cam}\npinch -130\npinch -130\nshow {cam}\npan 100 0\nshow CamRig\npan 0 100 2\nshow CamRig" +
+            $"\ndrag {nav}LeftStick 0 50\nshow CamRig\ndrag {nav}RightStick 0 50\nshow CamRig\ntap {nav}CamYModeBtn\ndrag {nav}RightStick 0 50\nshow CamRig" +
+            $"\ntap UI/CharTargetBtn\nshow CamRig\ntap {nav}CamModes/MoveModeBtn\nshow {nav}CamModes/RotModeBtn\ntap {nav}FrontCamBtn\nshow FrontCam");
+        Is(o, cam, "pos", "(0, 4, -2)", "(0, 4, -15)"); // zoom stops at its near and far limits
+        Assert.Equal("(0, 22.5, 0)", Gets(o, "CamRig", "rot")[0]); // one finger orbits
+        // two fingers move up, the joysticks move, in Y mode up, the target button: to the character
+        Is(o, "CamRig", "pos", "(0, 4, 0)", "(0, 4.5, 0)", "(0, 6, 0)", "(0.574, 6, 1.386)", "(0.574, 7.5, 1.386)", "(0.6, 4, 0)");
+        Is(o, nav + "CamModes/RotModeBtn", "scale", "(0.5, 0.5, 0.5)");
+        Is(o, "FrontCam", "enabled", "False");
+    }
+}

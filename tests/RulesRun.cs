@@ -1,0 +1,108 @@
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Xunit;
+using static App;
+using static JobsPose;
+
+// Rules the jobs rest on that need a scene: checked through the example, each in a process of its own.
+public class RulesRun
+{
+    static byte[] Frames(int bones, float armZ)
+    {
+        var w = new BinaryWriter(new MemoryStream());
+        foreach (float z in new[] { armZ, 0 })
+        {
+            for (int j = 0; j < bones * 3; j++) w.Write(j == 17 ? z : 0f); // bone 5's Euler z
+            w.Write(0f); w.Write(1f); w.Write(0f);
+        }
+        return ((MemoryStream)w.BaseStream).ToArray();
+    }
+
+    [Fact]
+    public void Animation_file_01_before_02_then_saved_as_02()
+    {
+        string d = NewDir();
+        Directory.CreateDirectory(d + "/Anims");
+        // .a01: type 0, 2 frames, a 31-byte header, 14 bones a frame; .a03: no header, all 19 bones
+        File.WriteAllBytes(d + "/Anims/Old.a01", new byte[33].Select((b, i) => (byte)(i == 1 ? 2 : 0)).Concat(Frames(14, 45)).ToArray());
+        File.WriteAllBytes(d + "/Anims/Old.a03", new byte[] { 0, 2 }.Concat(Frames(19, 30)).ToArray());
+        var (o, _) = Run($"{Paths}tap UI/CallFilesBtn\ntap UI/Files/Browser/List/Grid/Old\ntap UI/Files/Browser/ReplaceAnimBtn\ntap UI/CallFilesBtn" +
+            $"\ntap UI/Anims/Grids/AnimGrid_1/00\ntap UI/EditModeBackBtn\nshow {ArmL}\ndrag Character_1/rHandTarg 60 80\nshow {ArmR}\ntap UI/SaveSceneBtn", d);
+        Is(o, ArmL, "rot", "(0, 0, 45)"); // from the .a01
+        Assert.False(File.Exists(d + "/Anims/Old.a01"));
+        Assert.Equal(2 + 2 * (19 * 3 + 3) * 4, new FileInfo(d + "/Anims/Old.a03").Length);
+
+        var (o2, _) = Run($"tap {Scn}ProcessBtn\nframes 20\nshow {ArmL}\nshow {ArmR}", d);
+        foreach (string p in new[] { ArmL, ArmR }) Assert.Equal(Shows(o, p), Shows(o2, p));
+    }
+
+    [Fact]
+    public void Scene_file_sc1_read_then_saved_as_sc2_version_4()
+    {
+        string d = NewDir();
+        Directory.CreateDirectory(d + "/Scenes");
+        var w = new BinaryWriter(File.Create(d + "/Scenes/Old.sc1")); // no header, no hat, no prop scales or offsets
+        w.Write("Land_00"); w.Write((byte)1); w.Write(1.5f); w.Write(3f); w.Write(1.5f); w.Write(0f);
+        w.Write(new byte[] { 1, 3, 0, 0, 2, 1 }); // 1 character: type 3, skin 0, in-app, a stick; 1 animation:
+        w.Write("Walk"); w.Write(new byte[] { 3, 5, 0, 1 }); // 3 cycles, 5 in-betweens, in place; 1 node, 1 turn:
+        w.Write(0.5f); w.Write(3f); w.Write(0.5f); w.Write((byte)1); w.Write(90f);
+        w.Close();
+        string c = "Character_0/floor_Bone/spine_Bone/chest_Bone/", g = "UI/Anims/Grids/AnimGrid_0/00/";
+        string[] paths = { "Character_0", "Character_0/body_geo", c + "upper_arm_Bone_R/forearm_Bone_R/rHandProp", c + "neck_Bone/head_Bone/hat", g + "Cycles" };
+        string show = $"tap {Scn}ProcessBtn\nframes 20\nshow {string.Join("\nshow ", paths[..4])}\n{Paths}show {g}Cycles\nshow {g}Inbetweens\n";
+        var (o, _) = Run(show + "tap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/SaveSceneBtn", d);
+        Is(o, "Character_0", "pos", "(0.5, 3, 0.5)");
+        Is(o, "Character_0", "rot", "(0, 90, 0)");
+        Assert.StartsWith("mcSkin", Get(o, paths[1], "material"));
+        Is(o, paths[2], "material", "wood");
+        Is(o, paths[3], "active", "False");
+        Is(o, g + "Cycles", "text", "x3");
+        Is(o, g + "Inbetweens", "text", "5");
+        Assert.False(File.Exists(d + "/Scenes/Old.sc1"));
+        Assert.Equal(4, File.ReadAllBytes(d + "/Scenes/Old.sc2")[0]);
+
+        var (o2, _) = Run(show, d);
+        foreach (string p in paths) Assert.Equal(Shows(o, p)[0].Replace(" (Instance)", ""), Shows(o2, p)[0].Replace(" (Instance)", ""));
+        Is(o2, g + "Inbetweens", "text", "6");
+    }
+
+    [Fact]
+    public void Path_nodes_stay_with_their_animation()
+    {
+        const string a = "UI/Anims/Grids/AnimGrid_1/", n = "PathController_1/Node_2";
+        var (o, _) = Run($"{Paths}tap UI/NewDelAnim/NewAnimBtn\ntap UI/NewDelAnim/NewAnimBtn\ntap {a}02/Mode\ntap {a}02\ndrag {n} 200 0\nshow {n}" +
+            $"\ntap {a}00/Mode\ntap {a}02\nshow {n}");
+        var end = Gets(o, n, "pos");
+        Assert.Equal(end[0], end[1]); // the third animation still ends where it was dragged
+    }
+
+    [Fact]
+    public void Frames_at_the_ends_64_at_most_1_at_least()
+    {
+        var (o, _) = Run($"{Pose}tap {Fr}NextFrameBtn\ntap {Fr}PlusFrameBtn\nshow {ArmL}\n{Rep(61, $"tap {Fr}PlusFrameBtn")}show {Fr}PlusFrameBtn" +
+            $"\nshow UI/SingleAnim/Frames/Grid/64\ntap UI/SingleAnim/Frames/Grid/1\ntap {Fr}DeleteFrameBtn\nshow {Num}\nshow {ArmL}\n{Rep(62, $"tap {Fr}DeleteFrameBtn")}" +
+            $"show {Fr}DeleteFrameBtn");
+        Is(o, "UI/SingleAnim/Frames/Grid/64", "active", "True");
+        Is(o, Fr + "PlusFrameBtn", "active", "False"); // 64 at most
+        Is(o, Fr + "DeleteFrameBtn", "active", "False"); // 1 at least
+        Is(o, Num, "text", "1");
+        // inserted after the last frame: halfway to the first; after deleting the first: the new first
+        Is(o, ArmL, "rot", "(0, 0, 46.915)", "(0, 0, 0)");
+    }
+
+    [Fact]
+    public void Prop_and_hat_scales_stay_in_their_open_ranges()
+    {
+        string size = "tap UI/Menu/SizeTweak/Size", next = "tap UI/Menu/PanelNav/NextPanelBtn\n";
+        var (o, _) = Run($"{Menu}{next}{next}frames 10\ntap UI/Menu/Items/Grid/stick\n{Rep(15, size + "PlusBtn")}{Rep(30, size + "MinusBtn")}" +
+            $"{next}{next}{next}frames 10\ntap UI/Menu/Items/Grid/cap\n{Rep(12, size + "PlusBtn")}show {Hat}\n{Rep(25, size + "MinusBtn")}show {Hat}");
+        // SM.SetPropScale prints the right hand's scale after each step
+        var inv = CultureInfo.InvariantCulture;
+        var scales = o.Split('\n').Where(l => float.TryParse(l, NumberStyles.Float, inv, out _)).Select(l => float.Parse(l, inv)).ToList();
+        Assert.Equal(45, scales.Count);
+        Assert.Equal(2.0f, scales.Max(), 3); // below PropMaxScale 2.1
+        Assert.Equal(0.3f, scales.Min(), 3); // above PropMinScale 0.2
+        Is(o, Hat, "scale", "(1.9, 1.9, 1.9)", "(0.2, 0.2, 0.2)"); // inside (HatMinScale 0.15, HatMaxScale 2)
+    }
+}
