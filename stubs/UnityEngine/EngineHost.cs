@@ -244,7 +244,7 @@ namespace UnityEngine
         }
 
         static bool Serialized(FieldInfo f) =>
-            (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly
+            (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly
             && !f.IsDefined(typeof(CompilerGeneratedAttribute), false) && SerializableType(f.FieldType, true);
 
         static bool SerializableType(Type t, bool allowCollection)
