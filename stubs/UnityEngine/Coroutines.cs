@@ -30,7 +30,6 @@ namespace UnityEngine
     public static partial class EngineHost
     {
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static int frameNo;   // counts Frame() calls; a routine that yields in a frame resumes in a later one
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -61,7 +60,7 @@ namespace UnityEngine
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                 if (y is Coroutine other && other.done) continue;
                 co.wait = y;
-                co.frame = frameNo;
+                co.frame = Time.frames;
                 if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
                 return;
             }
@@ -77,7 +76,7 @@ namespace UnityEngine
                 if (co.owner.destroyed || !co.owner.go.activeInHierarchy) { co.done = true; continue; }
                 object w = co.wait;
                 bool ready = endOfFrame ? w is WaitForEndOfFrame
-                    : co.frame == frameNo ? false
+                    : co.frame == Time.frames ? false   // a routine that yields in a frame resumes in a later one
                     : w is WaitForSeconds ? Time.time >= co.resumeAt - 1e-4f
                     : w is Coroutine other ? other.done
                     : w is WWW www ? www.isDone

@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>One frame of the player loop.</summary>
         public static void Frame()
         {
-            frameNo++;
+            Time.frames++;
             var snap = behaviours.ToArray();
             foreach (var b in snap)
                 if (b.isOn && !b.destroyed && !b.started) { b.started = true; Call(b, "Start"); }
@@ -46,7 +46,6 @@ namespace UnityEngine
                 pendingDestroy.RemoveAt(0);
                 Destroy(o, true);
             }
-            Time.frames++;
         }
 
         /// <summary>A scene object by path "Root/Child/Grandchild", inactive ones included; null if none.</summary>
