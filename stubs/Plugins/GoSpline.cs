@@ -30,7 +30,7 @@ public class GoSpline
                 int i = s * SamplesPerSegment + k;
                 samples[i] = useStraightLines ? Vector3.Lerp(nodes[s], nodes[s + 1], t)
                                               : CatmullRom(p0, nodes[s], nodes[s + 1], p3, t);
-                distances[i] = distances[i - 1] + Length(samples[i] - samples[i - 1]);
+                distances[i] = distances[i - 1] + (samples[i] - samples[i - 1]).magnitude;
             }
         }
     }
@@ -42,15 +42,13 @@ public class GoSpline
                        + (3f * p1 - p0 - 3f * p2 + p3) * t3);
     }
 
-    static float Length(Vector3 v) { return (float)Math.Sqrt(v.sqrMagnitude); }
-
     /// <summary>The point at fraction f (0..1) of the length, and the direction of the path there.</summary>
     void PointAt(float f, out Vector3 point, out Vector3 direction)
     {
         int last = samples.Length - 1;
         direction = last > 0 ? samples[last] - samples[last - 1] : Vector3.zero;
         point = samples[last];
-        float d = Math.Max(0f, Math.Min(1f, f)) * distances[last];
+        float d = Mathf.Clamp01(f) * distances[last];
         for (int i = 1; i <= last; i++)
         {
             if (distances[i] < d || distances[i] <= distances[i - 1]) continue;
