@@ -77,8 +77,6 @@ namespace UnityEngine
             w[index] = value;
             weights = w;
         }
-
-        public float GetBlendShapeWeight(int index) => index < weights.Length ? weights[index] : 0f;
     }
 
     public class MeshFilter : Component

@@ -13,11 +13,7 @@ namespace UnityEngine
     {
         internal Vector3 p;
         internal float d;
-        internal Collider c;
         public Vector3 point => p;
-        public float distance => d;
-        public Collider collider => c;
-        public Transform transform => c?.transform;
     }
 
     public struct LayerMask
@@ -100,7 +96,7 @@ namespace UnityEngine
                     if (comp is Collider col && col.enabledField && col.Hit(ray, out float d) && d <= maxDistance && (!any || d < hitInfo.d))
                     {
                         any = true;
-                        hitInfo = new RaycastHit { p = ray.origin + ray.direction * d, d = d, c = col };
+                        hitInfo = new RaycastHit { p = ray.origin + ray.direction * d, d = d };
                     }
             }
             return any;
