@@ -28,15 +28,16 @@ public class AnimsController : MonoBehaviour {
 	Collider[] personColliders;
 
 	/// <summary>
-	/// Counts played steps over the whole queue, as frames times cycles times in-betweens; for
-	/// example 4 frames, 2 cycles and 5 in-betweens give 40.
+	/// Counts played steps over the whole queue, as frames times cycles times in-betweens plus one,
+	/// the steps CalculateInbetween takes a frame; for example 4 frames, 2 cycles and 5 in-betweens
+	/// give 48.
 	/// </summary>
 	public int TotalFrames {
 		get {
 			int amount = 0;
 			for(int i = 0; i < AnimStructs.Count; i++) {
-				// A zero CyclesCount or InbetwCount makes that animation add nothing to the total.
-				amount += Anims.AnimsList[AnimStructs[i].AnimId].RotsFramesList.Count * AnimStructs[i].CyclesCount * AnimStructs[i].InbetwCount;
+				// A zero CyclesCount makes that animation add nothing to the total.
+				amount += Anims.AnimsList[AnimStructs[i].AnimId].RotsFramesList.Count * AnimStructs[i].CyclesCount * (AnimStructs[i].InbetwCount + 1);
 			}
 			return amount;
 		}
@@ -103,11 +104,11 @@ public class AnimsController : MonoBehaviour {
 	int nextFrameInd = 1;
 	int prevGhostFrameInd;
 	int nextGhostFrameInd;
-	int cyclesLeft = 1;
+	int cyclesDone;
 	int currAnim;
 	int prevAmin;
 	/// <summary>
-	/// Setting this resets the remaining cycles, and refreshes the display for the active
+	/// Setting this resets the cycles played, and refreshes the display for the active
 	/// controller. After playback it also restarts path movement or restores the position, and when
 	/// stopped it snaps to frame 0.
 	/// </summary>
@@ -116,8 +117,7 @@ public class AnimsController : MonoBehaviour {
 			return currAnim;
 		} set {
 			currAnim = value;
-			if(AnimStructs.Count > 0)
-				cyclesLeft = AnimStructs[currAnim].CyclesCount;
+			cyclesDone = 0;
 			if(AnimCtrlrID == SM.ActiveAnimController) {
 				SM.DisplayCurrAnimation();
 				GameEventManager.TriggerFramesCountChanged(CurrAnimFramesCount);
@@ -241,7 +241,7 @@ public class AnimsController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Moves to the next frame. At the end of a cycle it counts cycles down, and when none are left
+	/// Moves to the next frame. At the end of a cycle it counts it, and when the cycles set are done
 	/// it goes to the next animation, wrapping to 0 unless single-animation mode is on.
 	/// </summary>
 	void CalculateAnimsQueue() {
@@ -251,8 +251,8 @@ public class AnimsController : MonoBehaviour {
 			prevAmin = currentAnim;
 			currFrameInd++;
 		} else {
-			cyclesLeft--;
-			if(cyclesLeft < 1) {
+			cyclesDone++;
+			if(cyclesDone >= AnimStructs[currentAnim].CyclesCount) {
 				if(currentAnim == AnimStructs.Count - 1) {
 					prevAmin = currentAnim;
 					if(TimelineClass.SingleAnimation == false) {
@@ -271,12 +271,12 @@ public class AnimsController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Advances the blend target with wraparound. With currFrameToo set, the current frame is
-	/// pinned to the last frame when the target wraps.
+	/// Sets the blend target to the frame after the current one, with wraparound. With currFrameToo
+	/// set, the current frame is pinned to the last frame when the target wraps.
 	/// </summary>
 	void CalculateNextFrameInd(bool currFrameToo) {
-		if(nextFrameInd < CurrAnimFramesCount - 1) {
-			nextFrameInd++;
+		if(currFrameInd < CurrAnimFramesCount - 1) {
+			nextFrameInd = currFrameInd + 1;
 		} else {
 			if(currFrameToo == true)
 				currFrameInd = CurrAnimFramesCount - 1;
@@ -330,6 +330,7 @@ public class AnimsController : MonoBehaviour {
 				SetPoseToIntFrame(currFrameInd);
 			}
 		}
+		CalculateNextFrameInd(false);
 	}
 
 	//Set all bones of certain charachter to exact frame number
@@ -601,6 +602,7 @@ public class AnimsController : MonoBehaviour {
 			}
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].RotsFramesList.RemoveAt(delFrame);
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].PosFramesList.RemoveAt(delFrame);
+			CalculateNextFrameInd(false);
 			SetPoseToIntFrame(currFrameInd);
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].IsSaved = false;
 			GameEventManager.TriggerFramesCountChanged(CurrAnimFramesCount);

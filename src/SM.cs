@@ -1307,8 +1307,8 @@ public class SM : MonoBehaviour
 		if (ValidCharsCount > 1) {
 			print ("DelCharachter() ind " + ValidCharsCount.ToString ());
 			// Moves the selection off the character that is about to be hidden.
-			if (ActiveAnimController == CharactersCount - 1) {
-				ActiveAnimController = CharactersCount - 2;
+			if (ActiveAnimController == ValidCharsCount - 1) {
+				ActiveAnimController = ValidCharsCount - 2;
 			}
 			CharsGridScript.MarkSelCharBtn (ActiveAnimController);
 			AnimBtnsCtrlr.ShowCurrAnimGrid (ActiveAnimController);

@@ -242,6 +242,10 @@ public class ScenesFileCtrlr : MonoBehaviour
         SM.MenuCtrlrScript.CallScenesMenu(false);
 
         SM.CreateFirstScene();
+
+        SM.MenuCtrlrScript.ShowBtnsByEditMode();
+
+        StartCoroutine(StandPersToStartAnims());
     }
 
     void CreateNewScene()

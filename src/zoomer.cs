@@ -58,7 +58,7 @@ public class zoomer : MonoBehaviour {
             if (!SM.wasTransform)
             {
                 //複数本指で掴んで動かす
-                if (!TouchKit.OneFingerTouch)
+                if (!TouchKit.OneFingerTouch || TypeOfCamTransformation == TransformationType.translation)
                 {
                     // The drag moves in Cam's local axes: a 100 px delta at GrabSpeed 0.005 moves
                     // 0.5 units.

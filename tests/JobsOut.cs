@@ -30,7 +30,7 @@ public class JobsOut
         Run($"tap {Fr}PlusFrameBtn\n{Paths}tap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/PathsModeBtns/PlayOnceBtn(Clone)\nframes 300", external: ext);
         byte[] avi = File.ReadAllBytes(ext + "/AnimItShots/Scene_00.avi");
         Assert.Equal("RIFF", Encoding.ASCII.GetString(avi, 0, 4));
-        Assert.Equal(3 * 1 * 9, BitConverter.ToInt32(avi, 48)); // frames x cycles x in-betweens of character 2 (1: 2 x 1 x 7)
+        Assert.Equal(3 * 1 * (9 + 1), BitConverter.ToInt32(avi, 48)); // frames x cycles x (in-betweens + 1) of character 2 (1: 2 x 1 x 8)
     }
 
     [Fact]

@@ -14,9 +14,16 @@ public class JobsPose
     [Fact]
     public void J01_start_makes_a_first_scene_then_offers_the_saved_one()
     {
-        var (o, d) = Run($"show {Scn}SceneNameInput\nshow Character_1\nshow UI/SingleAnim/Frames/Grid/2\nshow UI/Message\ntap UI/SaveSceneBtn");
+        var (o, d) = Run($"show {Scn}SceneNameInput\nshow Character_1\nshow UI/SingleAnim/Frames/Grid/2\nshow UI/Message\nshow Ghost_0\nshow UI/CharTargetBtn" +
+            $"\nshow UI/Navig\nshow {Num}\nshow UI/SingleAnim/AnimNameDispl/AnimNameLbl\ntap UI/SaveSceneBtn");
         Is(o, Scn + "SceneNameInput", "value", "Scene_00");
         Is(o, "Character_1", "active", "True"); // the paid build's second character
+        // set up as an opened scene: ghosts at the active character, the animation-edit screen, frame and name
+        Is(o, "Ghost_0", "pos", Get(o, "Character_1", "pos"));
+        Is(o, "UI/CharTargetBtn", "active", "True");
+        Is(o, "UI/Navig", "active", "False");
+        Is(o, Num, "text", "1");
+        Is(o, "UI/SingleAnim/AnimNameDispl/AnimNameLbl", "text", "Animation_1");
         Is(o, "UI/SingleAnim/Frames/Grid/2", "active", "True"); // a new animation of two frames
         Is(o, "UI/Message", "text", "First scene created");
 

@@ -6,7 +6,7 @@ using static JobsPose;
 // Jobs J8..J14 of shared/jobs.md, each run through the example as a user runs it.
 public class JobsScene
 {
-    const string Grid = "UI/Anims/Grids/AnimGrid_1/", M = "UI/Menu/", Next = "tap UI/Menu/PanelNav/NextPanelBtn\n", Item = "tap UI/Menu/Items/Grid/",
+    public const string Grid = "UI/Anims/Grids/AnimGrid_1/", M = "UI/Menu/", Next = "tap UI/Menu/PanelNav/NextPanelBtn\n", Item = "tap UI/Menu/Items/Grid/",
         Arm0 = "Character_0/floor_Bone/spine_Bone/chest_Bone/upper_arm_Bone_", Prop0 = Arm0 + "R/forearm_Bone_R/rHandProp";
 
     [Fact]
@@ -43,11 +43,12 @@ public class JobsScene
     public void J10_characters_add_up_to_four_select_and_delete()
     {
         const string add = "UI/Chars/AddCharBtn", del = "UI/Chars/DelCharBtn";
-        var (o, _) = Run($"tap {add}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_0/1\nshow Character_0/1" +
-            $"\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\ntap {del}\nshow Character_1\nshow {del}");
+        var (o, _) = Run($"tap {add}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_3/4\nshow Character_3/4" +
+            $"\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\nshow Character_1/2\ntap {del}\nshow Character_1\nshow {del}");
         Is(o, add, "active", "False", "True"); // four at most
         Is(o, "Character_3", "active", "True", "False"); // delete hides the last
-        Is(o, "Character_0/1", "color", "(1, 0, 0, 1)"); // selected
+        Is(o, "Character_3/4", "color", "(1, 0, 0, 1)"); // selected,
+        Is(o, "Character_1/2", "color", "(1, 0, 0, 1)"); // and moved off each character hidden
         Is(o, "Character_1", "active", "False");
         Is(o, del, "active", "False"); // one stays
     }
@@ -113,7 +114,7 @@ public class JobsScene
         var names = Gets(o, l + "LandNameInput", "value");
         Assert.Equal("Land_00", names[0]);
         Assert.NotEqual(names[1], names[2]);
-        Assert.All(names, n => Assert.Contains(n, new[] { "Land_00", "Hill" }));
+        Assert.All(names, n => Assert.Contains(n, new[] { "Land_00", "Hill", "Scene_00_land" })); // the first scene wrote its own land too
         Is(o, l + "BlockMapBtn", "sprite", "openA"); // the user map, deleted
         Assert.False(File.Exists(d + "/ChunkMap.png"));
     }
@@ -124,11 +125,12 @@ public class JobsScene
         const string nav = "UI/Navig/", cam = "CamRig/CamPitch/MainCamera";
         var (o, _) = Run($"{Paths}pinch 40\npinch 40\nshow {cam}\npinch -130\npinch -130\nshow {cam}\npan 100 0\nshow CamRig\npan 0 100 2\nshow CamRig" +
             $"\ndrag {nav}LeftStick 0 50\nshow CamRig\ndrag {nav}RightStick 0 50\nshow CamRig\ntap {nav}CamYModeBtn\ndrag {nav}RightStick 0 50\nshow CamRig" +
-            $"\ntap UI/CharTargetBtn\nshow CamRig\ntap {nav}CamModes/MoveModeBtn\nshow {nav}CamModes/RotModeBtn\ntap {nav}FrontCamBtn\nshow FrontCam");
+            $"\ntap UI/CharTargetBtn\nshow CamRig\ntap {nav}CamModes/MoveModeBtn\nshow {nav}CamModes/RotModeBtn\npan 100 0\nshow CamRig" +
+            $"\ntap {nav}FrontCamBtn\nshow FrontCam");
         Is(o, cam, "pos", "(0, 4, -2)", "(0, 4, -15)"); // zoom stops at its near and far limits
-        Assert.Equal("(0, 22.5, 0)", Gets(o, "CamRig", "rot")[0]); // one finger orbits
-        // two fingers move up, the joysticks move, in Y mode up, the target button: to the character
-        Is(o, "CamRig", "pos", "(0, 4, 0)", "(0, 4.5, 0)", "(0, 6, 0)", "(0.574, 6, 1.386)", "(0.574, 7.5, 1.386)", "(0.6, 4, 0)");
+        Assert.All(Gets(o, "CamRig", "rot"), r => Assert.Equal("(0, 22.5, 0)", r)); // one finger orbits, but not in move mode
+        // two fingers move up, the joysticks move, in Y mode up, the target button: to the character; in move mode one finger moves
+        Is(o, "CamRig", "pos", "(0, 4, 0)", "(0, 4.5, 0)", "(0, 6, 0)", "(0.574, 6, 1.386)", "(0.574, 7.5, 1.386)", "(0.6, 4, 0)", "(1.062, 4, -0.191)");
         Is(o, nav + "CamModes/RotModeBtn", "scale", "(0.5, 0.5, 0.5)");
         Is(o, "FrontCam", "enabled", "False");
     }

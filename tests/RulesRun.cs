@@ -4,6 +4,7 @@ using System.Linq;
 using Xunit;
 using static App;
 using static JobsPose;
+using static JobsScene;
 
 // Rules the jobs rest on that need a scene: checked through the example, each in a process of its own.
 public class RulesRun
@@ -104,5 +105,24 @@ public class RulesRun
         Assert.Equal(2.0f, scales.Max(), 3); // below PropMaxScale 2.1
         Assert.Equal(0.3f, scales.Min(), 3); // above PropMinScale 0.2
         Is(o, Hat, "scale", "(1.9, 1.9, 1.9)", "(0.2, 0.2, 0.2)"); // inside (HatMinScale 0.15, HatMaxScale 2)
+    }
+
+    [Fact]
+    public void Play_after_frames_are_added_and_deleted_goes_on_from_the_current_frame()
+    {
+        var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {Fr}PlusFrameBtn\ntap {Fr}DeleteFrameBtn\ntap UI/PlayBtn\n{Rep(16, "frames 1", "show " + ArmL)}");
+        Assert.DoesNotContain("Exception", o);
+        // frames 93.83, 46.915 and 0, the third current: stepped play goes on from it, wrapping (the 15 steps
+        // after the tap pass the third and the first)
+        var rots = Gets(o, ArmL, "rot");
+        Assert.Equal(new[] { "(0, 0, 46.915)", "(0, 0, 0)", "(0, 0, 93.83)" }, rots.Where((r, i) => i == 0 || r != rots[i - 1]));
+    }
+
+    [Fact]
+    public void Cycles_set_on_the_current_animation_are_played()
+    {
+        const string lbl = "UI/SingleAnim/AnimNameDispl/AnimNameLbl";
+        var (o, _) = Run($"{Paths}tap UI/NewDelAnim/NewAnimBtn\ntap {Grid}00\ntap UI/Anims/Ctrl/CyclesPlusBtn\ntap UI/PlayBtn\nframes 10\nshow {lbl}\nframes 10\nshow {lbl}");
+        Is(o, lbl, "text", "Animation_1", "Animation_0"); // two cycles of 16 steps, then the second animation
     }
 }
