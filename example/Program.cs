@@ -182,6 +182,7 @@ static class Program
         if (go.GetComponent<TextMesh>() is TextMesh tm) s += $" text=\"{tm.text}\"";
         if (go.GetComponent<Renderer>() is Renderer r)
             s += $" shown={r.enabled}" + (r.sharedMaterial != null ? $" material=\"{r.sharedMaterial.name}\" color={C(r.sharedMaterial.color)}" : "");
+        if (go.GetComponent<Renderer>()?.sharedMaterial?.mainTexture is Texture tex) s += $" texture={tex.width}x{tex.height}";
         if (go.GetComponent<Light>() is Light lt) s += " intensity=" + F(lt.intensity);
         if (go.GetComponent<ParticleSystem>() is ParticleSystem ps) s += " playing=" + ps.isPlaying;
         if (go.GetComponent<Camera>() is Camera cam) s += " enabled=" + cam.enabled;

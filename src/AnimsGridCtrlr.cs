@@ -176,6 +176,7 @@ public class AnimsGridCtrlr : MonoBehaviour {
 		}
 		Debug.LogWarning("AnimName changed !!! " + AnimNameInput.value);
 		Anims.AnimsList[SM.CurrAnimController.AnimStructs[SM.CurrAnimController.currentAnim].AnimId].AnimName = AnimNameInput.value;
+		Anims.AnimsList[SM.CurrAnimController.AnimStructs[SM.CurrAnimController.currentAnim].AnimId].IsSaved = false;
 		AnimGrids[SM.ActiveAnimController].AnimBtnScripts[SM.CurrAnimController.currentAnim].AnimNameLbl.text = AnimNameInput.value;
 		SM.AnimFilesCtrlr.EnableAnimFileCreation();
 		SM.CurrAnimController.SelectAnimation(SM.CurrAnimController.currentAnim);

@@ -172,7 +172,8 @@ public class SM : MonoBehaviour
 		AddCharachter (0);
 		DebugDisplay.DisplayText (SceneName + " created");
 		AddNewAnimation ();
-		Chunk.chunks [0].ReadOrCreateChunk (SceneName + "_land");
+		LandName = SceneName + "_land";
+		Chunk.chunks [0].ReadOrCreateChunk (LandName);
 		ghostsManagerScript.SetMtlsToGhosts ();
 		sceneReady = true;
 		AnimBtnsCtrlr.SetCtrlBtnsAnchor ();
@@ -1228,9 +1229,8 @@ public class SM : MonoBehaviour
 
 	public static void RemoveLastPath ()
 	{
-		// The rotation removed is the one at currentAnim. The path nodes removed belong to the
-		// last animation.
-		AnimsPaths [ActiveAnimController].RotsY.RemoveAt (CurrAnimController.currentAnim);
+		// The rotation and the path nodes removed belong to the last animation.
+		AnimsPaths [ActiveAnimController].RotsY.RemoveAt (CurrAnimController.AnimStructs.Count - 1);
 		int startPosInd = GetSplineStartPosInd (ActiveAnimController, CurrAnimController.AnimStructs.Count - 1);
 		if (CurrAnimController.AnimStructs [CurrAnimController.AnimStructs.Count - 1].OnPath) {
 			// The extra two nodes come right after the start node, hence the +1.

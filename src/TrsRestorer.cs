@@ -135,8 +135,8 @@ public class TrsRestorer : MonoBehaviour {
 			if (SM.MeshControllers [SM.ActiveAnimController].MeshesStruct.UserTexture) {
 				// An index past the end of the user skins falls back to the body's current texture
 				// and shows a warning.
-				if (SM.UserSkinsCtrlr.UserSkinBtns.Count > SM.MeshControllers [SM.ActiveAnimController].MeshesStruct.TextureFileIndex) {
-					currTxre = SM.UserSkinsCtrlr.UserSkinBtns [SM.MeshControllers [SM.ActiveAnimController].MeshesStruct.TextureFileIndex].Txtre;
+				if (SM.UserSkinsCtrlr.TexturesPNG.Count > SM.MeshControllers [SM.ActiveAnimController].MeshesStruct.TextureFileIndex) {
+					currTxre = SM.UserSkinsCtrlr.TexturesPNG [SM.MeshControllers [SM.ActiveAnimController].MeshesStruct.TextureFileIndex];
 				} else {
 					currTxre = meshesStructure.GeoGOs [0].GetComponent<SkinnedMeshRenderer> ().sharedMaterial.mainTexture;
 					DebugDisplay.DisplayText ("User texture is missing", Color.red);

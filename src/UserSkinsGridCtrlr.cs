@@ -36,7 +36,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
     public List<SetUserSkinBtn> UserSkinBtns;
     private int borderWidth;
     private int borderHeight;
-    private List<Texture2D> TexturesPNG;
+    public List<Texture2D> TexturesPNG;
     private List<Texture2D> PropMaps;
     private string skinsFolder = "/mcSkins";
     private string propsFolder = "/propMaps";
@@ -244,8 +244,8 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
 
     /// <summary>
     /// Skins: a square image keeps only its rows from half height up, so a 64x64 image becomes
-    /// 64x32, the same as a 64x32 skin. Props: a larger image is cut to a PixPropWidth square taken
-    /// from the origin. A smaller one is replaced by LtlMap.
+    /// 64x32, the same as a 64x32 skin. Props: an image smaller than PixPropWidth on either side is
+    /// replaced by LtlMap; a larger one is cut to a PixPropWidth square taken from the origin.
     /// </summary>
     Texture2D CropTexture(Texture2D lTxtr)
     {
@@ -261,16 +261,14 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
                 }
                 break;
             case ItemsType.userProps:
-                // An image wider than PixPropWidth but shorter takes this branch, and GetPixels
-                // would then read past its height.
-                if (lTxtr.width > Constansts.PixPropWidth || lTxtr.height > Constansts.PixPropWidth)
+                if (lTxtr.width < Constansts.PixPropWidth || lTxtr.height < Constansts.PixPropWidth)
                 {
+                    lTxtr = LtlMap;
+                } else if (lTxtr.width > Constansts.PixPropWidth || lTxtr.height > Constansts.PixPropWidth) {
                     Color[] cachePixels = lTxtr.GetPixels(0, 0, Constansts.PixPropWidth, Constansts.PixPropWidth);
                     lTxtr = new Texture2D(Constansts.PixPropWidth, Constansts.PixPropWidth);
                     lTxtr.SetPixels(cachePixels);
                     lTxtr.Apply();
-                } else if (lTxtr.width < Constansts.PixPropWidth || lTxtr.height < Constansts.PixPropWidth) {
-                    lTxtr = LtlMap;
                 }
                     
                 break;

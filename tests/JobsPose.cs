@@ -38,6 +38,11 @@ public class JobsPose
     {
         var (o, d) = Run($"tap UI/SaveSceneBtn\n{Menu}type {Scn}SceneNameInput Second\ntap {Scn}ProcessBtn\nshow Character_1\ntap UI/SaveSceneBtn");
         Is(o, "Character_1", "active", "False"); // a new scene has one character
+        using (var r = new BinaryReader(File.OpenRead(d + "/Scenes/Second.sc2")))
+        {
+            r.ReadBytes(2); // version, spare
+            Assert.Equal("Second_land", r.ReadString()); // and its own land
+        }
 
         (o, _) = Run($"show {Scn}SceneNameInput\nshow {Scn}SceneFwdBtn\nshow {Scn}NumLbl", d);
         Is(o, Scn + "SceneNameInput", "value", "Second"); // the last saved

@@ -125,4 +125,35 @@ public class RulesRun
         var (o, _) = Run($"{Paths}tap UI/NewDelAnim/NewAnimBtn\ntap {Grid}00\ntap UI/Anims/Ctrl/CyclesPlusBtn\ntap UI/PlayBtn\nframes 10\nshow {lbl}\nframes 10\nshow {lbl}");
         Is(o, lbl, "text", "Animation_1", "Animation_0"); // two cycles of 16 steps, then the second animation
     }
+
+    [Fact]
+    public void Renamed_animation_is_saved_under_its_new_name()
+    {
+        var (_, d) = Run($"tap UI/SaveSceneBtn\n{Paths}tap {Grid}00\ntype UI/Anims/AnimNameInput Sprint\ntap UI/EditModeBackBtn\ndrag Character_0/lHandTarg 60 80\ntap UI/SaveSceneBtn");
+        Assert.True(File.Exists(d + "/Anims/Sprint.a03"));
+    }
+
+    [Fact]
+    public void Removing_the_last_animation_keeps_the_turns_of_the_others()
+    {
+        // 01 walks a path, so 02, added while the figure stands at its start, faces along it; 03 faces 0
+        string add = "tap UI/NewDelAnim/NewAnimBtn\n";
+        var (o, _) = Run($"{Paths}{add}tap {Grid}01\ntap {Grid}01/Mode\ndrag PathController_1/Node_2 200 100\ntap {Grid}01\n{add}tap {Grid}00\n{add}" +
+            $"tap {Grid}02\nshow Character_1\ntap {Grid}00\ntap UI/NewDelAnim/DelLastAnimBtn\ntap {Grid}02\nshow Character_1");
+        Is(o, "Character_1", "rot", "(0, 350.714, 0)", "(0, 350.714, 0)");
+    }
+
+    [Fact]
+    public void User_prop_image_too_small_on_a_side_gets_the_little_map_and_skins_stay_skins()
+    {
+        string dir = NewDir(), us = M + "UserSkins/";
+        File.WriteAllBytes(dir + "/skin.png", Png(64, 32));
+        File.WriteAllBytes(dir + "/wide.png", Png(32, 8));
+        var (o, _) = Run($"tap UI/Chars/DelCharBtn\n{Menu}{Next}frames 10\ndrag {M}Items/Grid/char01 -150 0\n{Item}char03\n{Next}{Next}{Next}{Next}frames 10" +
+            $"\ntap {us}AddBtn\npick {dir}/skin.png\ntap {us}Grid/0\n{Next}frames 10\ntap {us}AddBtn\npick {dir}/wide.png\ntap {us}Grid/0\nshow {Prop0}" +
+            $"\n{Next}{Next}{Next}frames 10\n{Item}char03\nshow Character_0/body_geo");
+        Assert.DoesNotContain("Exception", o);
+        Is(o, Prop0, "texture", "16x16"); // LtlMap
+        Is(o, "Character_0/body_geo", "texture", "64x32"); // the user skin, not the prop image the buttons hold
+    }
 }
