@@ -208,6 +208,7 @@ static class Scene
         var land = Obj("Land", null, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(Chunk), typeof(ChunksCtrlr));
         land.transform.position = new Vector3(-10, 2, -10);
         land.tag = "ModelGeo";
+        Get<Chunk>(land).CullOffMtl = new Material { name = "LandCullOff" };
         var cursor = Obj("BrickCursor", null);
         cursor.transform.position = new Vector3(0.5f, 3, 2.5f);
         Obj("Handle", cursor, typeof(GrabFreeProp), typeof(SphereCollider), typeof(MeshRenderer));

@@ -16,6 +16,7 @@ public class Chunk : MonoBehaviour {
 
 	public string ChunkFileName;
 	public bool isSaved = true;
+	public Material CullOffMtl;
 
 	/// <summary>
 	/// Cells per side of the block map, as GetBrickFromWidget picks them.
@@ -26,6 +27,8 @@ public class Chunk : MonoBehaviour {
 	void Awake() {
 		chunks.Add(this);
 		meshRenderer = GetComponent<MeshRenderer>();
+		// The cull-off setting, as Settings read it from PlayerPrefs, picks the land's material.
+		if(Settings.CullOffLandMtl) meshRenderer.sharedMaterial = CullOffMtl;
 		ChunksPath = Application.persistentDataPath + Constansts.Slash + Constansts.ChunksDir;
 		Directory.CreateDirectory(ChunksPath);
 		// The land is floor (layer 12) and its collider the ground layer, so the floor rays of
@@ -67,13 +70,17 @@ public class Chunk : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Puts the brick into the cell that holds the world point, or the nearest cell of the land.
+	/// Puts the brick on top of the column that holds the world point, or the nearest column of the
+	/// land, up to the land's height; brick 0 takes the column's top brick away, down to the ground.
 	/// </summary>
 	public void SetBrick(Vector3 worldPos, byte brick) {
 		Vector3 pos = transform.InverseTransformPoint(worldPos);
 		int x = Math.Clamp(Mathf.FloorToInt(pos.x), 0, Constansts.ChunksWidth - 1);
-		int y = Math.Clamp(Mathf.FloorToInt(pos.y), 0, Constansts.ChunksHeight - 1);
 		int z = Math.Clamp(Mathf.FloorToInt(pos.z), 0, Constansts.ChunksWidth - 1);
+		int y = Constansts.ChunksHeight - 1;
+		while(y >= 0 && bricks[x, y, z] == 0) y--;
+		if(brick != 0) y++;
+		if(y < 0 || y >= Constansts.ChunksHeight) return;
 		bricks[x, y, z] = brick;
 		isSaved = false;
 		BuildMesh();

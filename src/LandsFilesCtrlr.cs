@@ -63,6 +63,9 @@ public class LandsFilesCtrlr : MonoBehaviour
     /// </summary>
     public void DeActivateBtns()
     {
+        // The land left is written first when it has unsaved bricks, as a mode change does.
+        if (!Chunk.chunks[0].isSaved)
+            Chunk.chunks[0].WriteChunkToFile();
         SM.LandName = LandFileInput.value;
         Chunk.chunks[0].ReadOrCreateChunk(LandFileInput.value);
 
@@ -76,6 +79,8 @@ public class LandsFilesCtrlr : MonoBehaviour
     {
         bool exist = false;
 
+        if (!Chunk.chunks[0].isSaved)
+            Chunk.chunks[0].WriteChunkToFile();
         SM.LandName = LandFileInput.value;
 
         foreach (var name in landsNames)

@@ -37,9 +37,9 @@ public class JobsOut
     public void J17_display_toggles_change_what_they_name_and_settings_are_kept()
     {
         const string s = "UI/SingleAnim/", box = "UI/Menu/Scenes/GhostShaderCheckbox";
-        var (o, d) = Run($"tap UI/LightBtn\nshow Light\ntap UI/ParticlesBtn\nshow Particles\ntap UI/FlatShaderBtn\nshow Character_1/body_geo\ntap {s}JointsBtn" +
+        var (o, d) = Run($"show Land\ntap UI/LightBtn\nshow Light\ntap UI/ParticlesBtn\nshow Particles\ntap UI/FlatShaderBtn\nshow Character_1/body_geo\ntap {s}JointsBtn" +
             $"\nshow UI/Joints/1\nframes 60\nshow UI/Joints/1\ntap {s}FrameHiderBtn\nshow {s}FrameCtrls\nshow {Num}\ntap {s}PosesMenuBtn\nshow {s}PosesMenu\ntap UI/EditModeFwdBtn" +
-            $"\ntap UI/Anims/Grids/AnimGrid_1/00\ntap UI/PathsModeBtns/SnapBtn\ndrag PosController_1 0 100\nshow PosController_1\n{Menu}tap {box}");
+            $"\ntap UI/Anims/Grids/AnimGrid_1/00\ntap UI/PathsModeBtns/SnapBtn\ndrag PosController_1 0 100\nshow PosController_1\n{Menu}tap {box}\ntap {Scn}CullOffCheckbox");
         Is(o, "Light", "intensity", "0.1");
         Is(o, "Particles", "playing", "True");
         Is(o, "Character_1/body_geo", "material", "Flat");
@@ -48,8 +48,10 @@ public class JobsOut
         Is(o, Num, "active", "True");
         Is(o, s + "PosesMenu", "active", "True");
         Assert.NotEqual("3", Get(o, "PosController_1", "pos").Split(", ")[1]); // not snapped to the floor
-        (o, _) = Run($"{Menu}show {box}", d);
+        Is(o, "Land", "material", "Blank");
+        (o, _) = Run($"{Menu}show {box}\nshow Land", d);
         Is(o, box, "checked", "True");
+        Is(o, "Land", "material", "LandCullOff"); // the cull-off setting, read at start
     }
 
     [Fact]

@@ -102,15 +102,21 @@ public class JobsScene
         const string l = "UI/Land/", back = "tap UI/EditModeBackBtn\n";
         string map = NewDir() + "/blocks.png";
         File.WriteAllBytes(map, Png(16, 16));
-        var (o, d) = Run($"{back}tap {l}TexturesBtn\ntap {l}Palette\ntap {l}AddBrickBtn\ndrag BrickCursor/Handle 100 0\ntap {l}AddBrickBtn\ntap {l}DelBrickBtn" +
-            $"\n{Paths}{back}type {l}LandNameInput Hill\ntap {l}NewLandBtn\ntap {l}AddBrickBtn\ntap {l}BlockMapBtn\npick {map}\nshow {l}BlockMapBtn\ntap UI/EditModeFwdBtn");
-        // the cursor's cell (10, 1, 12) got the palette's middle brick, the next cell lost its brick
+        var (o, d) = Run($"{back}tap {l}TexturesBtn\ntap {l}Palette\ntap {l}AddBrickBtn\ntap {l}AddBrickBtn\ndrag BrickCursor/Handle 100 0\ntap {l}AddBrickBtn" +
+            $"\ntap {l}DelBrickBtn\ntap {l}DelBrickBtn\ntype {l}LandNameInput Hill\ntap {l}NewLandBtn\ntap {l}AddBrickBtn\ntap {l}BlockMapBtn\npick {map}\nshow {l}BlockMapBtn" +
+            "\ntap UI/EditModeFwdBtn");
+        // the new land wrote the one left: the cursor's column (10, 12) got two of the palette's middle brick
+        // on the ground, the next column lost its brick and its ground
         byte[] land = File.ReadAllBytes(d + "/Chunks/Land_00.chn"), hill = File.ReadAllBytes(d + "/Chunks/Hill.chn");
-        Assert.Equal(new byte[] { 45, 0, 45 }, new[] { land[(10 * 8 + 1) * 20 + 12], land[(11 * 8 + 1) * 20 + 12], hill[(11 * 8 + 1) * 20 + 12] });
+        int Cell(int x, int y, int z) => (x * 8 + y) * 20 + z;
+        Assert.Equal(new byte[] { 45, 45, 0, 0, 0, 45 }, new[] { land[Cell(10, 1, 12)], land[Cell(10, 2, 12)], land[Cell(10, 3, 12)], land[Cell(11, 1, 12)],
+            land[Cell(11, 0, 12)], hill[Cell(11, 1, 12)] });
         Assert.True(File.Exists(d + "/ChunkMap.png"));
         Is(o, l + "BlockMapBtn", "sprite", "DelBtn");
 
-        (o, _) = Run($"{back}show {l}LandNameInput\ntap {l}LandFwdBtn\nshow {l}LandNameInput\ntap {l}LandBackBtn\nshow {l}LandNameInput\ntap {l}BlockMapBtn\nshow {l}BlockMapBtn", d);
+        (o, _) = Run($"{back}show {l}LandNameInput\ntap {l}AddBrickBtn\ntap {l}LandFwdBtn\nshow {l}LandNameInput\ntap {l}LandBackBtn\nshow {l}LandNameInput" +
+            $"\ntap {l}BlockMapBtn\nshow {l}BlockMapBtn", d);
+        Assert.Equal(Constansts.GroundBrick, File.ReadAllBytes(d + "/Chunks/Land_00.chn")[Cell(10, 3, 12)]); // written when left
         var names = Gets(o, l + "LandNameInput", "value");
         Assert.Equal("Land_00", names[0]);
         Assert.NotEqual(names[1], names[2]);

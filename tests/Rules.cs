@@ -44,19 +44,20 @@ public class Rules
         Assert.Same(tex, go.GetComponent<MeshRenderer>().sharedMaterial.mainTexture);
     }
 
+    static Chunk Land()
+    {
+        var go = new GameObject("land");
+        go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>(); go.AddComponent<BoxCollider>();
+        var c = go.AddComponent<Chunk>();
+        c.ReadOrCreateChunk("L");
+        return c;
+    }
+
     [Fact]
     public void Land_file_holds_the_bricks_in_xyz_order_and_reads_back_the_same()
     {
         string d = App.NewDir();
         Application.persistentDataPath = d;
-        Chunk Land()
-        {
-            var go = new GameObject("land");
-            go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>(); go.AddComponent<BoxCollider>();
-            var c = go.AddComponent<Chunk>();
-            c.ReadOrCreateChunk("L");
-            return c;
-        }
         Chunk a = Land();
         Assert.False(a.isSaved);
         a.SetBrick(new Vector3(3.5f, 1.5f, 4.5f), 5);
@@ -73,6 +74,24 @@ public class Rules
         Assert.Equal(ma.vertices, mb.vertices);
         Assert.Equal(ma.uv, mb.uv);
         Assert.Equal(ma.triangles, mb.triangles);
+    }
+
+    [Fact]
+    public void Bricks_stack_up_to_the_lands_height_and_delete_down_through_the_ground()
+    {
+        Application.persistentDataPath = App.NewDir();
+        Chunk c = Land();
+        byte[] Column()
+        {
+            c.WriteChunkToFile();
+            byte[] f = File.ReadAllBytes(Application.persistentDataPath + "/Chunks/L.chn");
+            return Enumerable.Range(0, 8).Select(y => f[(3 * 8 + y) * 20 + 4]).ToArray();
+        }
+        var at = new Vector3(3.5f, 5.5f, 4.5f); // the height of the point does not count
+        for (byte b = 1; b <= 8; b++) c.SetBrick(at, b);
+        Assert.Equal(new byte[] { 2, 1, 2, 3, 4, 5, 6, 7 }, Column()); // on the ground, the eighth one past the top
+        for (int i = 0; i < 9; i++) c.SetBrick(at, 0);
+        Assert.Equal(new byte[8], Column());
     }
 
     [Fact]
