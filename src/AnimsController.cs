@@ -271,15 +271,12 @@ public class AnimsController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets the blend target to the frame after the current one, with wraparound. With currFrameToo
-	/// set, the current frame is pinned to the last frame when the target wraps.
+	/// Sets the blend target to the frame after the current one, with wraparound.
 	/// </summary>
-	void CalculateNextFrameInd(bool currFrameToo) {
+	void CalculateNextFrameInd() {
 		if(currFrameInd < CurrAnimFramesCount - 1) {
 			nextFrameInd = currFrameInd + 1;
 		} else {
-			if(currFrameToo == true)
-				currFrameInd = CurrAnimFramesCount - 1;
 			nextFrameInd = 0;
 		}
 	}
@@ -294,7 +291,7 @@ public class AnimsController : MonoBehaviour {
 		} else {
 			inbetwNum = 0;
 			CalculateAnimsQueue();
-			CalculateNextFrameInd(true);
+			CalculateNextFrameInd();
 		}
 	}
 
@@ -330,7 +327,7 @@ public class AnimsController : MonoBehaviour {
 				SetPoseToIntFrame(currFrameInd);
 			}
 		}
-		CalculateNextFrameInd(false);
+		CalculateNextFrameInd();
 	}
 
 	//Set all bones of certain charachter to exact frame number
@@ -448,7 +445,7 @@ public class AnimsController : MonoBehaviour {
 			 curfrme = 0;
 		}
 		currFrameInd = curfrme;
-		CalculateNextFrameInd(false);
+		CalculateNextFrameInd();
 		SetPoseToIntFrame(curfrme);
 	}
 		
@@ -602,7 +599,7 @@ public class AnimsController : MonoBehaviour {
 			}
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].RotsFramesList.RemoveAt(delFrame);
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].PosFramesList.RemoveAt(delFrame);
-			CalculateNextFrameInd(false);
+			CalculateNextFrameInd();
 			SetPoseToIntFrame(currFrameInd);
 			Anims.AnimsList[AnimStructs[currentAnim].AnimId].IsSaved = false;
 			GameEventManager.TriggerFramesCountChanged(CurrAnimFramesCount);
