@@ -363,8 +363,8 @@ public class AnimsController : MonoBehaviour {
 			Anims.AnimsList[AnimStructs[currAnim].AnimId].PosFramesList[frameNum].y, 
 			Anims.AnimsList[AnimStructs[currAnim].AnimId].PosFramesList[frameNum].z);
 
-		// The frame number shown to the UI is 1-based.
-		if(AnimCtrlrID == SM.ActiveAnimController)
+		// The frame number shown to the UI is 1-based. A ghost's pose leaves it as it is.
+		if(AnimCtrlrID == SM.ActiveAnimController && bonesToSet == bones)
 			GameEventManager.TriggerFrameChanged(frameNum + 1);
 	}
 

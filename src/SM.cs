@@ -1308,7 +1308,7 @@ public class SM : MonoBehaviour
 			print ("DelCharachter() ind " + ValidCharsCount.ToString ());
 			// Moves the selection off the character that is about to be hidden.
 			if (ActiveAnimController == ValidCharsCount - 1) {
-				ActiveAnimController = ValidCharsCount - 2;
+				SelectCharacter (ValidCharsCount - 2);
 			}
 			CharsGridScript.MarkSelCharBtn (ActiveAnimController);
 			AnimBtnsCtrlr.ShowCurrAnimGrid (ActiveAnimController);

@@ -13,12 +13,13 @@ public class JobsScene
     public void J08_ghosts_show_the_neighbouring_frames()
     {
         const string g = "/floor_Bone/spine_Bone/chest_Bone/upper_arm_Bone_L";
-        var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {Fr}GhostPrevBtn\ntap {Fr}GhostNextBtn" +
+        var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {Fr}GhostPrevBtn\ntap {Fr}GhostNextBtn\nshow {Num}" +
             $"\nshow Ghost_0\nshow Ghost_1\nshow Ghost_0{g}\nshow Ghost_1{g}\ntap {Fr}NextFrameBtn\nshow Ghost_0{g}\nshow Ghost_1{g}");
         Is(o, "Ghost_0", "active", "True");
         Is(o, "Ghost_1", "active", "True");
         Is(o, "Ghost_0" + g, "rot", "(0, 0, 93.83)", "(0, 0, 46.915)"); // frames 1, then 2
         Is(o, "Ghost_1" + g, "rot", "(0, 0, 0)", "(0, 0, 93.83)"); // frames 3, then 1
+        Is(o, Num, "text", "2"); // the character's frame, not a ghost's
     }
 
     [Fact]
@@ -42,13 +43,14 @@ public class JobsScene
     [Fact]
     public void J10_characters_add_up_to_four_select_and_delete()
     {
-        const string add = "UI/Chars/AddCharBtn", del = "UI/Chars/DelCharBtn";
-        var (o, _) = Run($"tap {add}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_3/4\nshow Character_3/4" +
-            $"\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\nshow Character_1/2\ntap {del}\nshow Character_1\nshow {del}");
+        const string add = "UI/Chars/AddCharBtn", del = "UI/Chars/DelCharBtn", frames = "UI/SingleAnim/Frames/Grid";
+        var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {add}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_3/4\nshow Character_3/4" +
+            $"\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\nshow Character_1/2\nshow {frames}\ntap {del}\nshow Character_1\nshow {del}");
         Is(o, add, "active", "False", "True"); // four at most
         Is(o, "Character_3", "active", "True", "False"); // delete hides the last
         Is(o, "Character_3/4", "color", "(1, 0, 0, 1)"); // selected,
-        Is(o, "Character_1/2", "color", "(1, 0, 0, 1)"); // and moved off each character hidden
+        Is(o, "Character_1/2", "color", "(1, 0, 0, 1)"); // and moved off each character hidden,
+        Is(o, frames, "children", "1,2,3"); // showing the animation of the one selected
         Is(o, "Character_1", "active", "False");
         Is(o, del, "active", "False"); // one stays
     }
