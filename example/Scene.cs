@@ -430,6 +430,7 @@ static class Scene
         var userSkins = Get<UserSkinsGridCtrlr>(Obj("UserSkins", menuGO, typeof(UserSkinsGridCtrlr)));
         Obj("Grid", userSkins.gameObject, typeof(UIGrid));
         userSkins.BorderSprite = "border";
+        userSkins.MaxBtnsCount = 9;
         userSkins.UserPropMtl = new Material { name = "UserProp" };
         userSkins.LtlMap = new Texture2D(Constansts.PixPropWidth, Constansts.PixPropWidth) { name = "LtlMap" };
         btns.AddUsetSkinBtn = Widget("AddBtn", userSkins.gameObject, typeof(PickImageBtn));

@@ -245,7 +245,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
     /// <summary>
     /// Skins: a square image keeps only its rows from half height up, so a 64x64 image becomes
     /// 64x32, the same as a 64x32 skin. Props: an image smaller than PixPropWidth on either side is
-    /// replaced by LtlMap; a larger one is cut to a PixPropWidth square taken from the origin.
+    /// replaced by its own copy of LtlMap; a larger one is cut to a PixPropWidth square taken from the origin.
     /// </summary>
     Texture2D CropTexture(Texture2D lTxtr)
     {
@@ -263,7 +263,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
             case ItemsType.userProps:
                 if (lTxtr.width < Constansts.PixPropWidth || lTxtr.height < Constansts.PixPropWidth)
                 {
-                    lTxtr = LtlMap;
+                    lTxtr = Instantiate(LtlMap);
                 } else if (lTxtr.width > Constansts.PixPropWidth || lTxtr.height > Constansts.PixPropWidth) {
                     Color[] cachePixels = lTxtr.GetPixels(0, 0, Constansts.PixPropWidth, Constansts.PixPropWidth);
                     lTxtr = new Texture2D(Constansts.PixPropWidth, Constansts.PixPropWidth);

@@ -156,4 +156,20 @@ public class RulesRun
         Is(o, Prop0, "texture", "16x16"); // LtlMap
         Is(o, "Character_0/body_geo", "texture", "64x32"); // the user skin, not the prop image the buttons hold
     }
+
+    [Fact]
+    public void Six_user_props_show_and_a_small_one_deletes_its_own_file()
+    {
+        string d = NewDir(), us = M + "UserSkins/";
+        Directory.CreateDirectory(d + "/propMaps");
+        foreach (var (f, w, h) in new[] { ("wide", 20, 8), ("tall", 9, 24), ("a", 16, 16), ("b", 16, 16), ("c", 16, 16), ("e", 16, 16) })
+            File.WriteAllBytes($"{d}/propMaps/{f}.png", Png(w, h));
+        var files = new DirectoryInfo(d + "/propMaps").GetFiles().Select(f => f.Name).ToList(); // the order the grid reads them in
+        int small = files.FindIndex(f => f == "wide.png" || f == "tall.png");
+        var (o, _) = Run($"tap UI/Chars/DelCharBtn\n{Menu}{Next}frames 10\ndrag {M}Items/Grid/char01 -150 0\n{Item}char03\n{Next}{Next}{Next}{Next}{Next}frames 10" +
+            $"\nshow {us}Grid\ntap {us}Grid/{small}\ntap {us}DelBtn", d);
+        Is(o, us + "Grid", "children", "0,1,2,3,4,5");
+        Assert.False(File.Exists($"{d}/propMaps/{files[small]}")); // the chosen one,
+        Assert.Equal(5, Directory.GetFiles(d + "/propMaps").Length); // and no other
+    }
 }
