@@ -464,7 +464,7 @@ public class SM : MonoBehaviour
 		print ("AddCharByUser()");
 		AddCharachter (ValidCharsCount);
 		AddNewAnimation ();
-
+		SelectCharacter (ActiveAnimController, true);
 	}
 
 	/// <summary>
@@ -1241,10 +1241,11 @@ public class SM : MonoBehaviour
 		}
 	}
 
-	public static void SelectCharacter (int charInd)
+	public static void SelectCharacter (int charInd, bool added = false)
 	{
-		// Reselecting the same character only refreshes the frame count.
-		if (charInd != ActiveAnimController) {
+		// Reselecting the same character only refreshes the frame count, unless it was just added.
+		bool changed = charInd != ActiveAnimController || added;
+		if (changed) {
 			ActiveAnimController = charInd;
 			CharsGridScript.MarkSelCharBtn (charInd);
 			AnimBtnsCtrlr.ShowCurrAnimGrid (charInd);
@@ -1259,6 +1260,9 @@ public class SM : MonoBehaviour
 			CurrAnimController.SetGhostsToIntFrame ();
 		}
 		GameEventManager.TriggerFramesCountChanged (CurrAnimController.CurrAnimFramesCount);
+		// A character newly selected shows its own frame, once the strip holds that frame's label.
+		if (changed)
+			GameEventManager.TriggerFrameChanged (CurrAnimController.CurrFrameNum + 1);
 	}
 
 	public static void SetGhostsByCharInd ()
