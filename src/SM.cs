@@ -464,6 +464,7 @@ public class SM : MonoBehaviour
 		print ("AddCharByUser()");
 		AddCharachter (ValidCharsCount);
 		AddNewAnimation ();
+		CurrAnimController.SelectAnimation (0);
 		SelectCharacter (ActiveAnimController, true);
 	}
 

@@ -45,14 +45,14 @@ public class JobsScene
     {
         const string add = "UI/Chars/AddCharBtn", del = "UI/Chars/DelCharBtn", frames = "UI/SingleAnim/Frames/Grid", name = "UI/SingleAnim/AnimNameDispl/AnimNameLbl";
         var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {add}\nshow {frames}\nshow {name}\nshow {Num}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_3/4" +
-            $"\nshow Character_3/4\ntap {Fr}NextFrameBtn\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\nshow Character_1/2\nshow {frames}\nshow {Num}\ntap {del}\nshow Character_1\nshow {del}");
+            $"\nshow Character_3/4\ntap {Fr}NextFrameBtn\ntap {del}\nshow Character_3\nshow {add}\ntap {del}\nshow Character_1/2\nshow {frames}\nshow {Num}\ntap {del}\nshow Character_1\nshow {del}\ntap {add}\nshow {Num}");
         Is(o, add, "active", "False", "True"); // four at most
         Is(o, "Character_3", "active", "True", "False"); // delete hides the last
         Is(o, "Character_3/4", "color", "(1, 0, 0, 1)"); // selected,
         Is(o, "Character_1/2", "color", "(1, 0, 0, 1)"); // and moved off each character hidden,
         Is(o, frames, "children", "1,2", "1,2,3"); // showing the animation of the one added or selected,
         Is(o, name, "text", "Animation_0");
-        Is(o, Num, "text", "1", "3"); // and its own frame
+        Is(o, Num, "text", "1", "3", "1"); // and its own frame, the first for one added again
         Is(o, "Character_1", "active", "False");
         Is(o, del, "active", "False"); // one stays
     }
