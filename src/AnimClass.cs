@@ -48,7 +48,7 @@ public class AnimClass
             return;
         }
 
-        BinaryReader b = new BinaryReader(File.Open(inPath, FileMode.Open));
+        using BinaryReader b = new BinaryReader(File.Open(inPath, FileMode.Open));
 
         initType = b.ReadByte();
         // The frame count is stored in one byte, so it ranges from 0 to 255.
@@ -120,7 +120,7 @@ public class AnimClass
         }
         outPath += Constansts.AnimFileExtns02;
 
-        BinaryWriter b = new BinaryWriter(File.Open(outPath, FileMode.Create));
+        using BinaryWriter b = new BinaryWriter(File.Open(outPath, FileMode.Create));
         b.Write(Constansts.FilesVersion); //init type
         // Only the low 8 bits of the count are written, matching the single byte read back.
         b.Write((byte)RotsFramesList.Count); //frames count

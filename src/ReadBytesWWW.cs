@@ -26,8 +26,12 @@ public class ReadBytesWWW : MonoBehaviour
 	IEnumerator DownloadAnim(){
 		WWW www = new WWW(url);
 		yield return www;
+		if(!string.IsNullOrEmpty(www.error)) {
+			DebugDisplay.DisplayText(www.error, Color.red, 3);
+			yield break;
+		}
 		print(www.bytes.Length.ToString());
-		BinaryWriter Writer = new BinaryWriter(File.OpenWrite(path + slash + fileName + fileExtens));
+		BinaryWriter Writer = new BinaryWriter(File.Create(path + slash + fileName + fileExtens));
         Writer.Write(www.bytes);
         Writer.Close();
 	}//end DownloadAnim

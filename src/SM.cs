@@ -206,7 +206,7 @@ public class SM : MonoBehaviour
 		bool animFileMissing = false;
 
 		if (File.Exists (fileToRead)) {
-			BinaryReader fileAnimsIn = new BinaryReader (File.Open (fileToRead, FileMode.Open));
+			using BinaryReader fileAnimsIn = new BinaryReader (File.Open (fileToRead, FileMode.Open));
 			if (newScene) {
 				version = fileAnimsIn.ReadByte ();
 				fileAnimsIn.ReadByte ();
@@ -311,6 +311,7 @@ public class SM : MonoBehaviour
 						// If neither animation file exists, the entry is renamed to the
 						// lost-animation name and given default first frames, so the scene still
 						// loads.
+						animFileMissing = false;
 						if (!File.Exists (animFileFromScene+Constansts.AnimFileExtns01)) {
 							if(!File.Exists (animFileFromScene+Constansts.AnimFileExtns02)){
 							ff.AnimName = Constansts.LostAnimName;
@@ -560,7 +561,7 @@ public class SM : MonoBehaviour
 		}
 		fileToWrite = fileToWrite + Constansts.SceneFileExtns02;
 		
-		BinaryWriter fileOut = new BinaryWriter (File.Open (fileToWrite, FileMode.Create));
+		using BinaryWriter fileOut = new BinaryWriter (File.Open (fileToWrite, FileMode.Create));
 		// Version 4 and a spare byte. ReadSceneFile only reads these two bytes for the 02
 		// extension.
 		fileOut.Write ((byte)4);
@@ -1521,21 +1522,20 @@ public class SM : MonoBehaviour
 		// Blocks the main thread until the local load finishes. The target texture is resized to
 		// the image's size.
 		while (!www.isDone) {
-		
-			www.LoadImageIntoTexture ((Texture2D)FreeProp.GetChild (0).gameObject.GetComponent<MeshRenderer> ().material.mainTexture);
-			if (!string.IsNullOrEmpty (www.error)) {
-				DebugDisplay.DisplayText (www.error, Color.red, 3);
-			} else {
-				Texture texture = FreeProp.GetChild (0).gameObject.GetComponent<MeshRenderer> ().material.mainTexture;
-				// Height is scaled to the image aspect. For example, 1000 by 500 gives a Y scale
-				// of 0.5.
-				float scaleY = (float)texture.height / (float)texture.width;
-				FreeProp.GetChild (0).localScale = new Vector3 (1, scaleY, 1);
-				// The path is remembered only after a load without error.
-				StreamWriter fileOut = File.CreateText (Application.persistentDataPath + Constansts.Slash + Constansts.PanoramInfoFile);
-				fileOut.WriteLine (imagePath);
-				fileOut.Close ();
-			}
+		}
+		www.LoadImageIntoTexture ((Texture2D)FreeProp.GetChild (0).gameObject.GetComponent<MeshRenderer> ().material.mainTexture);
+		if (!string.IsNullOrEmpty (www.error)) {
+			DebugDisplay.DisplayText (www.error, Color.red, 3);
+		} else {
+			Texture texture = FreeProp.GetChild (0).gameObject.GetComponent<MeshRenderer> ().material.mainTexture;
+			// Height is scaled to the image aspect. For example, 1000 by 500 gives a Y scale
+			// of 0.5.
+			float scaleY = (float)texture.height / (float)texture.width;
+			FreeProp.GetChild (0).localScale = new Vector3 (1, scaleY, 1);
+			// The path is remembered only after a load without error.
+			StreamWriter fileOut = File.CreateText (Application.persistentDataPath + Constansts.Slash + Constansts.PanoramInfoFile);
+			fileOut.WriteLine (imagePath);
+			fileOut.Close ();
 		}
 	}
 

@@ -190,6 +190,7 @@ public class ScenesFileCtrlr : MonoBehaviour
 
                 // Selects the last used scene when it is still on disk; otherwise the index stays
                 // 0.
+                SceneToOpen = scenesNames[sceneFileInd];
                 if (PlayerPrefs.HasKey("UserScene"))
                 {
                     string savedUserSceneName = PlayerPrefs.GetString("UserScene");

@@ -32,7 +32,7 @@ public class TrsStorer : MonoBehaviour {
 		bones [Constansts.ByteBoneNames.Length+1]= SM.CurrAnimController.transform.Find ("floor_Bone/spine_Bone/hips_Bone/thigh_Bone_L/shin_Bone_L/foot_l_ik");
 		
 		// FileMode.Create overwrites an earlier file; each bone adds 12 bytes, x, y, z in order.
-		BinaryWriter writer = new BinaryWriter ( File.Open( path, FileMode.Create));
+		using BinaryWriter writer = new BinaryWriter ( File.Open( path, FileMode.Create));
 		for ( int i = 0 ; i < bones.Length; ++i ){
 			writer.Write (bones[i].localPosition.x);
 			writer.Write (bones[i].localPosition.y);

@@ -74,6 +74,8 @@ public class JobsOut
         server.Stop();
         Assert.Equal("GET http://downloads.example/animations/onHorse.a01 HTTP/1.1", request);
         Assert.Equal(body, File.ReadAllBytes(d + "/onHorse.a01"));
+        (_, d) = Run($"{Menu}tap {Scn}DownloadSampleBtn\nframes 20", env: env); // the server is gone: nothing is written
+        Assert.False(File.Exists(d + "/onHorse.a01"));
     }
 
     [Fact]

@@ -51,6 +51,10 @@ public class JobsPose
         (o, _) = Run($"tap {Scn}{other}\nshow {Scn}SceneNameInput\ntap {Scn}ProcessBtn\nshow Character_1", d);
         Is(o, Scn + "SceneNameInput", "value", "Scene_00");
         Is(o, "Character_1", "active", "True");
+
+        File.Delete(d + "/Scenes/Second.sc2"); // the last saved scene's file is gone: the one left is offered
+        (o, _) = Run($"show {Scn}SceneNameInput", d);
+        Is(o, Scn + "SceneNameInput", "value", "Scene_00");
     }
 
     [Fact]
@@ -64,6 +68,7 @@ public class JobsPose
         // two frames of 19 bones' Euler angles and a position, after the version and count bytes
         Assert.Equal(2 + 2 * (19 * 3 + 3) * 4, new FileInfo(d + "/Anims/Animation_1.a03").Length);
 
+        File.Delete(d + "/Anims/Animation_0.a03"); // the other character's animation file is gone
         var (o2, _) = Run($"tap {Scn}ProcessBtn\nframes 20\n{show}", d);
         Assert.NotEqual("(0, 0, 0)", Get(o, ArmL, "rot"));
         foreach (string p in new[] { ArmL, Hat, PropR })

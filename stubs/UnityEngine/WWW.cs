@@ -24,10 +24,11 @@ namespace UnityEngine
         }
 
         // A load is ready from the next frame on, which then waits for it, so that runs repeat exactly;
-        // asking for its data earlier waits for it too, as Unity does for a local file.
+        // asking for its data earlier waits for it too, as Unity does for a local file, and a load
+        // already finished (a local file) is done at once.
         public bool isDone
         {
-            get { if (Time.frames != startFrame) Wait(); return waited; }
+            get { if (Time.frames != startFrame || load.IsCompleted) Wait(); return waited; }
         }
 
         public byte[] bytes => Wait() ? load.Result : new byte[0];
