@@ -317,6 +317,7 @@ public class AnimsController : MonoBehaviour {
 	/// frameNum is 1-based. Inactive controllers ignore frames past the end of their own animation.
 	/// </summary>
 	void GoToFrame(int frameNum) {
+		prevAmin = currentAnim;
 		if(AnimCtrlrID == SM.ActiveAnimController) {
 			currFrameInd = frameNum - 1;
 			SetPoseToIntFrame(currFrameInd);
@@ -382,8 +383,8 @@ public class AnimsController : MonoBehaviour {
 
 	public void PlaySmooth() {
 		// For example, InbetwCount 4 with inbetwNum 2 gives a blend of 0.5; at inbetwNum 4 the
-		// blend reaches 1 and lands on the target frame.
-		lerpFact = (1f / AnimStructs[currentAnim].InbetwCount) * inbetwNum;
+		// blend reaches 1 and lands on the target frame. With none, each step shows its frame.
+		lerpFact = AnimStructs[currentAnim].InbetwCount == 0 ? 0f : (1f / AnimStructs[currentAnim].InbetwCount) * inbetwNum;
 		for(int i = 0; i < bones.Length; i++) {		
 			// The blend starts from a frame of prevAmin, so a switch between animations blends
 			// across from the last frame.
@@ -457,7 +458,7 @@ public class AnimsController : MonoBehaviour {
 		int lastAnimInd = AnimStructs.Count - 1;
 		int animId = AnimStructs[lastAnimInd].AnimId;
 		//Deactivate last anim char if it is current
-		if(currentAnim == lastAnimInd && AnimStructs.Count > 0)
+		if(currentAnim == lastAnimInd && AnimStructs.Count > 1)
 			SelectAnimation(currentAnim - 1);
 		AnimStructs.RemoveAt(lastAnimInd);
 		SM.RemoveAnimation(animId);

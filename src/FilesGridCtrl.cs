@@ -82,7 +82,7 @@ public class FilesGridCtrl : MonoBehaviour
         dI = new DirectoryInfo(location);
 
         // Counts every file in the folder, whatever its extension, against MaxFilesToSave.
-        EnableAnimFileCreation(dI.GetFiles().Length <= Constansts.MaxFilesToSave);
+        EnableAnimFileCreation(dI.GetFiles().Length < Constansts.MaxFilesToSave);
 
         MakeFileBtns();
     }
@@ -101,7 +101,7 @@ public class FilesGridCtrl : MonoBehaviour
 
     public void EnableAnimFileCreation()
     {
-        EnableAnimFileCreation(animFileNames.Count <= Constansts.MaxFilesToSave);
+        EnableAnimFileCreation(animFileNames.Count < Constansts.MaxFilesToSave);
     }
 
     void MoveAnims()
@@ -201,7 +201,8 @@ public class FilesGridCtrl : MonoBehaviour
 
     /// <summary>
     /// Matches buttons by label text, so every button showing fileName is hidden and renamed "n";
-    /// the hidden button keeps its place in filesLebels.
+    /// the hidden button keeps its place in filesLebels. The window then steps back when it would
+    /// run past the end, and the buttons show it again.
     /// </summary>
     public void DeleteFileBtn(string fileName)
     {
@@ -216,6 +217,12 @@ public class FilesGridCtrl : MonoBehaviour
                 Grid.Reposition();
             }
         }
+        if (startFileIndex > 0 && startFileIndex + filesLebels.Count > animFileNames.Count)
+        {
+            startFileIndex--;
+        }
+        RefreshAnimButtons();
+        CheckIfCanMove();
     }
 
     /// <summary>
@@ -262,6 +269,7 @@ public class FilesGridCtrl : MonoBehaviour
             }
         }
         Grid.Reposition();
+        MarkActiveBtn();
     }
 
     /// <summary>
@@ -330,6 +338,7 @@ public class FilesGridCtrl : MonoBehaviour
             filesLebels[i].transform.parent.name = animFileNames[startFileIndex + i];
             filesLebels[i].text = animFileNames[startFileIndex + i];
         }
+        MarkActiveBtn();
 
         CheckIfCanMove();
     }
@@ -346,13 +355,13 @@ public class FilesGridCtrl : MonoBehaviour
             filesLebels[i].transform.parent.name = animFileNames[startFileIndex + i];
             filesLebels[i].text = animFileNames[startFileIndex + i];
         }
+        MarkActiveBtn();
 
         CheckIfCanMove();
     }
 
     /// <summary>
-    /// Scroll flags only change while there are more files than buttons; otherwise just CanMove is
-    /// cleared and the end and start flags keep their last values.
+    /// Scroll flags are set while there are more files than buttons; otherwise all are cleared.
     /// </summary>
     void CheckIfCanMove()
     {
@@ -379,6 +388,8 @@ public class FilesGridCtrl : MonoBehaviour
         else
         {
             CanMove = false;
+            CanMoveToEnd = false;
+            CanMoveToStart = false;
         }
     }
 }

@@ -46,26 +46,27 @@ public class RulesRun
         var w = new BinaryWriter(File.Create(d + "/Scenes/Old.sc1")); // no header, no hat, no prop scales or offsets
         w.Write("Land_00"); w.Write((byte)1); w.Write(1.5f); w.Write(3f); w.Write(1.5f); w.Write(0f);
         w.Write(new byte[] { 1, 3, 0, 0, 2, 1 }); // 1 character: type 3, skin 0, in-app, a stick; 1 animation:
-        w.Write("Walk"); w.Write(new byte[] { 3, 5, 0, 1 }); // 3 cycles, 5 in-betweens, in place; 1 node, 1 turn:
+        w.Write("Walk"); w.Write(new byte[] { 3, 0, 0, 1 }); // 3 cycles, no in-betweens, in place; 1 node, 1 turn:
         w.Write(0.5f); w.Write(3f); w.Write(0.5f); w.Write((byte)1); w.Write(90f);
         w.Close();
         string c = "Character_0/floor_Bone/spine_Bone/chest_Bone/", g = "UI/Anims/Grids/AnimGrid_0/00/";
         string[] paths = { "Character_0", "Character_0/body_geo", c + "upper_arm_Bone_R/forearm_Bone_R/rHandProp", c + "neck_Bone/head_Bone/hat", g + "Cycles" };
         string show = $"tap {Scn}ProcessBtn\nframes 20\nshow {string.Join("\nshow ", paths[..4])}\n{Paths}show {g}Cycles\nshow {g}Inbetweens\n";
-        var (o, _) = Run(show + "tap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/SaveSceneBtn", d);
+        var (o, _) = Run(show + $"tap UI/PlayBtn\nframes 3\nshow {c[..^1]}\ntap UI/PlayBtn\ntap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/SaveSceneBtn", d);
         Is(o, "Character_0", "pos", "(0.5, 3, 0.5)");
         Is(o, "Character_0", "rot", "(0, 90, 0)");
         Assert.StartsWith("mcSkin", Get(o, paths[1], "material"));
         Is(o, paths[2], "material", "wood");
         Is(o, paths[3], "active", "False");
         Is(o, g + "Cycles", "text", "x3");
-        Is(o, g + "Inbetweens", "text", "5");
+        Is(o, g + "Inbetweens", "text", "0");
+        Assert.DoesNotContain("NaN", Shows(o, c[..^1])[0]); // played smooth, each step on a frame
         Assert.False(File.Exists(d + "/Scenes/Old.sc1"));
         Assert.Equal(4, File.ReadAllBytes(d + "/Scenes/Old.sc2")[0]);
 
         var (o2, _) = Run(show, d);
         foreach (string p in paths) Assert.Equal(Shows(o, p)[0].Replace(" (Instance)", ""), Shows(o2, p)[0].Replace(" (Instance)", ""));
-        Is(o2, g + "Inbetweens", "text", "6");
+        Is(o2, g + "Inbetweens", "text", "1");
     }
 
     [Fact]
@@ -116,6 +117,23 @@ public class RulesRun
         // after the tap pass the third and the first)
         var rots = Gets(o, ArmL, "rot");
         Assert.Equal(new[] { "(0, 0, 46.915)", "(0, 0, 0)", "(0, 0, 93.83)" }, rots.Where((r, i) => i == 0 || r != rots[i - 1]));
+
+        // the queue played from a frame gone to, past the frames of the animation selected before it
+        (o, _) = Run($"tap {Fr}PlusFrameBtn\ntap {Fr}PlusFrameBtn\n{Paths}tap UI/NewDelAnim/NewAnimBtn\ntap {Grid}00\ntap UI/EditModeBackBtn" +
+            $"\ntap UI/SingleAnim/Frames/Grid/3\n{Paths}tap UI/PlayBtn\nframes 3");
+        Assert.DoesNotContain("Exception", o);
+    }
+
+    [Fact]
+    public void Files_list_adds_the_file_chosen_though_the_names_shift()
+    {
+        const string f = "UI/Files/Browser/";
+        // Walk chosen, then Run saved: it sorts before Walk and takes its button
+        var (o, _) = Run($"{Paths}tap {Grid}00\ntype UI/Anims/AnimNameInput Walk\ntap UI/SaveSceneBtn\ntap UI/CallFilesBtn\ntap {f}List/Grid/Walk\ntap UI/CallFilesBtn" +
+            $"\ntap UI/NewDelAnim/NewAnimBtn\ntap {Grid}01\ntype UI/Anims/AnimNameInput Run\ndrag PosController_1 10 0\ntap UI/SaveSceneBtn\ntap UI/CallFilesBtn" +
+            $"\nshow {f}List/Grid\ntap {f}AddAnimBtn\nshow {Grid}02/Name");
+        Is(o, f + "List/Grid", "children", "Animation_0,Run,Walk,03,04,05");
+        Is(o, Grid + "02/Name", "text", "Walk");
     }
 
     [Fact]
