@@ -1573,8 +1573,9 @@ public class SM : MonoBehaviour
 		// returns it.
 		if (extension == Constansts.png || extension == Constansts.jpg || extension == Constansts.jpeg) {
 			string resultFile = Constansts.ChunkMap + extension;
-			// An existing copy is deleted first, because File.Copy without overwrite throws when
-			// the target exists.
+			// An existing map is deleted first, whatever its extension, because ChechChunkMap would
+			// find it before the new one and File.Copy without overwrite throws when the target exists.
+			DelChunkMapFile ();
 			if (File.Exists (destPath + Constansts.Slash + resultFile)) {
 				File.Delete (destPath + Constansts.Slash + resultFile);
 			}
