@@ -60,8 +60,8 @@ public class PhrasesStorer : MonoBehaviour
         else
         {
             // Line 0 of the file is the count, so phrases start at line 1. Random.Range with ints
-            // excludes the upper bound: a count of 5 gives an index from 1 to 4.
-            int rangomInd = Random.Range(1, shortPhrasesCount);
+            // excludes the upper bound, so count + 1 is passed: a count of 5 gives an index from 1 to 5.
+            int rangomInd = Random.Range(1, shortPhrasesCount + 1);
             string strLine;
             // Reads rangomInd + 1 lines, so the last one kept is the line at index rangomInd. If
             // the file runs out first, the last line read is returned.
@@ -86,7 +86,7 @@ public class PhrasesStorer : MonoBehaviour
             DebugDisplay.DisplayText(Constansts.LongPhrasesFile + ".txt not found or not readable", Color.red, 2f);
         else
         {
-            int rangomInd = Random.Range(1, longPhrasesCount);
+            int rangomInd = Random.Range(1, longPhrasesCount + 1);
             string strLine;
             for (int i = 0; i <= rangomInd; i++)
             {

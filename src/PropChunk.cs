@@ -73,7 +73,7 @@ public class PropChunk
         // The map is one layer thick; y is always 0, so every brick gets both its top and bottom
         // faces.
         int y = 0;
-        byte brickCount = 0;
+        int brickCount = 0;
         
 
         for (int x = 0; x < map.GetLength(0); x++)
@@ -114,7 +114,7 @@ public class PropChunk
         return msh;
     }
 
-    private static void BuildFace(byte brick, Vector3 corner, Vector3 up, Vector3 right, bool reversed, List<Vector3> verts, List<Vector2> uvs, List<int> tris)
+    private static void BuildFace(int brick, Vector3 corner, Vector3 up, Vector3 right, bool reversed, List<Vector3> verts, List<Vector2> uvs, List<int> tris)
     {
         int index = verts.Count;
         // Centres the prop with PixPropOffset, and lowers it by half a brick before scaling.
@@ -135,8 +135,6 @@ public class PropChunk
         // Integer division: this gives the row index of the brick, so it steps in whole uvStep
         // amounts.
         uvCorner.x += (brick / currMap.GetLength(0)) * uvStep;
-        // brick is a byte, so the count wraps after 255 and UVs repeat on maps with more than 256
-        // cells.
         uvCorner.y += (float)((float)brick / (float)currMap.GetLength(0));
         uvs.Add(uvCorner);
         uvs.Add(new Vector2(uvCorner.x, uvCorner.y + uvSize.y));

@@ -92,6 +92,8 @@ public class ScreenShutBtn : MonoBehaviour
 
             ShutCam.SetActive(false);
             mainCam.cullingMask = oldMask;
+            shCam.targetTexture = null;
+            RenderTexture.active = null;
         }
         else
         {
@@ -113,6 +115,8 @@ public class ScreenShutBtn : MonoBehaviour
             ext = ".jpg";
             bytes = tex1.EncodeToJPG(90);
         }
+        Destroy(tex1);
+        Destroy(alphaCamRenderTexture);
 		
         SM.ScreenshotPath = dirPath + Constansts.Slash + SM.SceneName + Constansts.OutImgNm + (SM.AnimsControllers[SM.ActiveAnimController].CurrFrameNum + 1).ToString("00") + ext;
 			

@@ -121,14 +121,14 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
     }
 
     /// <summary>
-    /// Works only on iPhone builds and does nothing elsewhere. The file name is the whole seconds
-    /// since startup, so two saves within one second write to the same file.
+    /// Works only on iPhone builds and does nothing elsewhere. The file name is the clock's ticks
+    /// at the save, so each save writes a file of its own.
     /// </summary>
     public void CopySkinToAppFolder(Texture2D textureParam)
     {
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            string fileName = (int)Time.time + ".png";
+            string fileName = DateTime.Now.Ticks + ".png";
             string destFolder = string.Empty;
             switch (TypeOfItems)
             {
@@ -218,11 +218,11 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
             {
                 // Every file in the folder is read as an image, whatever its extension.
                 byte[] bytes = File.ReadAllBytes(fullPath + "/" + f.Name);
-                // Grows the list by one placeholder so the index assignment below stays in range.
-                // The placeholder is replaced at once.
+                // Grows the list by one empty entry so the index assignment below stays in range.
+                // The entry is filled at once.
                 if (listPosition >= pngList.Count)
                 {
-                    Texture2D cachedTexture = new Texture2D(2, 2);
+                    Texture2D cachedTexture = null;
                     pngList.Add(cachedTexture);
                 }
                 Texture2D loadTexture = new Texture2D(2, 2);
@@ -246,6 +246,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
     /// Skins: a square image keeps only its rows from half height up, so a 64x64 image becomes
     /// 64x32, the same as a 64x32 skin. Props: an image smaller than PixPropWidth on either side is
     /// replaced by its own copy of LtlMap; a larger one is cut to a PixPropWidth square taken from the origin.
+    /// A loaded image that is replaced is destroyed.
     /// </summary>
     Texture2D CropTexture(Texture2D lTxtr)
     {
@@ -255,6 +256,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
                 if (lTxtr.height == lTxtr.width)
                 {
                     Color[] cachePixels = lTxtr.GetPixels(0, lTxtr.height / 2, lTxtr.width, lTxtr.height / 2);
+                    Destroy(lTxtr);
                     lTxtr = new Texture2D(lTxtr.width, lTxtr.height / 2);
                     lTxtr.SetPixels(cachePixels);
                     lTxtr.Apply();
@@ -263,9 +265,11 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
             case ItemsType.userProps:
                 if (lTxtr.width < Constansts.PixPropWidth || lTxtr.height < Constansts.PixPropWidth)
                 {
+                    Destroy(lTxtr);
                     lTxtr = Instantiate(LtlMap);
                 } else if (lTxtr.width > Constansts.PixPropWidth || lTxtr.height > Constansts.PixPropWidth) {
                     Color[] cachePixels = lTxtr.GetPixels(0, 0, Constansts.PixPropWidth, Constansts.PixPropWidth);
+                    Destroy(lTxtr);
                     lTxtr = new Texture2D(Constansts.PixPropWidth, Constansts.PixPropWidth);
                     lTxtr.SetPixels(cachePixels);
                     lTxtr.Apply();
@@ -305,11 +309,11 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
         switch (TypeOfItems)
         {
             case ItemsType.userSkins:
-                UserSkinBtns[intParam].UITxtr.width = borderWidth;
+                UserSkinBtns[intParam].UITxtr.width = BtmWidth;
                 break;
             case ItemsType.userProps:
                 // Prop pictures are shown at half the width of skins.
-                UserSkinBtns[intParam].UITxtr.width = borderWidth/2;
+                UserSkinBtns[intParam].UITxtr.width = BtmWidth/2;
                 break;
             default:
                 break;

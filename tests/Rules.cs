@@ -42,6 +42,9 @@ public class Rules
             .Select(q => ((q.Average(u => u.x) % 1 + 1) % 1, (q.Average(u => u.y) % 1 + 1) % 1)).ToList();
         Assert.Equal(new[] { 4, 5, 5 }, new[] { (0.25f, 0.25f), (0.75f, 0.25f), (0.25f, 0.75f) }.Select(c => centres.Count(x => x == c)));
         Assert.Same(tex, go.GetComponent<MeshRenderer>().sharedMaterial.mainTexture);
+        // past the 256th cell of a larger image too: the last pixel of a 17 x 17 one
+        PropChunk.ReadAndCreatePrChunk(filter, Image(17, 17, (16, 16, 1f)));
+        Assert.All(filter.sharedMesh.uv.Chunk(4), q => Assert.Equal(new[] { 0.9706, 0.9706 }, new[] { q.Average(u => u.x) % 1, q.Average(u => u.y) % 1 }.Select(v => Math.Round(v, 4))));
     }
 
     static Chunk Land()
