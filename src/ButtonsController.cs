@@ -90,4 +90,8 @@ public class ButtonsController : MonoBehaviour {
 		// Any frame change hides undo.
 		UndoBtn.SetActive(false);
 	}
+	void OnDestroy() {
+		GameEventManager.ShowUndoBtn -= ShowUndoBtn;
+		GameEventManager.FrameChanged -= OnGoToFrame;
+	}
 }

@@ -78,8 +78,8 @@ public class GhostsManager : MonoBehaviour
     void Awake()
     {
         SM.ghostsManagerScript = this;
-        // The subscription is never removed, and the lists are static. A second Awake would append
-        // ghosts at indexes 2 and 3, while the setters keep using 0 and 1.
+        // The lists are static; OnDestroy empties them and drops the subscription, so the next
+        // instance's ghosts are again at indexes 0 and 1.
         GameEventManager.TransformationStarted += ShowGhostPart;
         for (int i = 0; i < 2; i++)
         {
@@ -101,6 +101,14 @@ public class GhostsManager : MonoBehaviour
             
 
         }
+    }
+
+    void OnDestroy()
+    {
+        GameEventManager.TransformationStarted -= ShowGhostPart;
+        GhostGO.Clear();
+        GhostPos.Clear();
+        MeshControllers.Clear();
     }
 
     void FindGhostObjects(int gInd)

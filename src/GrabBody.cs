@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Drag handle for a whole character; Body is what moves, while the grab offset is measured from
-/// this object's own position.
+/// Drag handle for a whole character; Body is what moves, and the grab offset is measured from
+/// Body's position at this object's screen depth.
 /// </summary>
 public class GrabBody : MonoBehaviour, ITarget
 {
@@ -28,7 +28,7 @@ public class GrabBody : MonoBehaviour, ITarget
             // distance.
             screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 
-            offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
+            offset = Body.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
 
             // Waits briefly before disabling the zoomer, so a release within that delay leaves it
             // enabled.
@@ -44,11 +44,9 @@ public class GrabBody : MonoBehaviour, ITarget
 
             Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 
-            // Moving half the remaining distance each frame smooths the drag, so Body trails the
-            // pointer.
-            Body.position = Vector3.Lerp(Body.position, curPosition, 0.5f);
-            // Offset is rebuilt from Body's new position, so the lag carries into the next frame
-            // instead of snapping.
+            // Body follows the pointer by the whole distance it moved since the press.
+            Body.position = curPosition;
+            // Offset is rebuilt from Body's new position, so it stays the one taken at the press.
             offset = Body.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
         }
     }

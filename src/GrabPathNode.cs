@@ -38,7 +38,7 @@ public class GrabPathNode : MonoBehaviour {
 
             Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 
-            Vector3 point = Vector3.Lerp(transform.position, curPosition, 0.5f);
+            Vector3 point = curPosition;
 
             // With snapping off the node follows the pointer freely in 3D, and the drag plane's
             // depth follows the camera.
@@ -59,7 +59,7 @@ public class GrabPathNode : MonoBehaviour {
                 transform.position = new Vector3(point.x, point.y, point.z);
             }
 
-            // Rebuilt after the move or snap so the smoothing does not build up drift.
+            // Rebuilt after the move or snap, so the next frame starts from where the node is.
             offset = transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
         }
     }

@@ -146,4 +146,10 @@ public class KadresGridCtrlr : MonoBehaviour
     {
         grid.Reposition();
     }
+
+    void OnDestroy()
+    {
+        GameEventManager.FramesCountChanged -= FramesCountChanged;
+        GameEventManager.FrameChanged -= FrameChanged;
+    }
 }

@@ -24,8 +24,13 @@ public class PathController : MonoBehaviour {
 
     private void Awake()
     {
-        // Never unsubscribed, so the handler stays registered after this object is destroyed.
+        // Unsubscribed in OnDestroy.
         GameEventManager.ShowPaths += ShowPaths;
+    }
+
+    private void OnDestroy()
+    {
+        GameEventManager.ShowPaths -= ShowPaths;
     }
 
     private void ShowPaths(int intShow)

@@ -31,15 +31,14 @@ public class ScrollRepositor : MonoBehaviour
                 scrlWiew.restrictWithinPanel = false;
         }
 
-        // The two checks overlap at exactly y == cellHeight; the end move then shifts y down, so
-        // the start check runs on the new position.
+        // Between the two checks y rests in [0, cellHeight), so a move is undone by neither.
         if (transform.localPosition.y >= childGrid.cellHeight && SM.AnimFilesCtrlr.CanMoveToEnd)
         {
             SM.AnimFilesCtrlr.MoveToEnd();
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - childGrid.cellHeight, transform.localPosition.z);
         }
 
-        if (transform.localPosition.y <= childGrid.cellHeight && SM.AnimFilesCtrlr.CanMoveToStart)
+        if (transform.localPosition.y < 0 && SM.AnimFilesCtrlr.CanMoveToStart)
         {
             SM.AnimFilesCtrlr.MoveToStart();
             transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + childGrid.cellHeight, transform.localPosition.z);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Horizontal counterpart for PersGridCtrl: keeps the content near x = -cellWidth by relabelling
+/// Horizontal counterpart for PersGridCtrl: keeps the content's x in (-cellWidth, 0] by relabelling
 /// and shifting it by one cell.
 /// </summary>
 public class ScrollRepositorHoriz : MonoBehaviour
@@ -22,8 +22,8 @@ public class ScrollRepositorHoriz : MonoBehaviour
 
     void ReposScroll()
     {
-        // Drag right past -cellWidth shows earlier items; the shift left keeps the view in place.
-        if (transform.localPosition.x >= -childGrid.cellWidth)
+        // Drag right past 0 shows earlier items; the shift left keeps the view in place.
+        if (transform.localPosition.x > 0)
         {
             persBtnsCtrlr.MoveToStart();
             transform.localPosition = new Vector3(transform.localPosition.x - childGrid.cellWidth,

@@ -33,9 +33,10 @@ public class TransformationModeBtn : MonoBehaviour
     {
         if(pressed)
         {
-            if(target == null)
+            if(targScript == null)
             {
                 DebugDisplay.DisplayText("select joint at first", Color.red, 2f);
+                return;
             }
 
             targScript.OnMouseDown();
@@ -43,7 +44,7 @@ public class TransformationModeBtn : MonoBehaviour
         }
         else
         {
-            targScript.OnMouseUp();
+            if(targScript != null) targScript.OnMouseUp();
             zoomer.TypeOfPan = PanType.Pan;
             
             // возвращение в исходное положение
@@ -53,7 +54,7 @@ public class TransformationModeBtn : MonoBehaviour
     //----------------------------------------
     void OnDrag(Vector2 delta)
     {
-        targScript.OnMouseDrag();
+        if(targScript != null) targScript.OnMouseDrag();
         // The widget follows the finger by the raw drag delta; release puts it back.
         transform.localPosition = new Vector3(transform.localPosition.x + delta.x, transform.localPosition.y + delta.y, transform.localPosition.z);
     }//end OnDrag()
@@ -74,6 +75,10 @@ public class TransformationModeBtn : MonoBehaviour
 	public void DisableBtn(){
 		GetComponent<Collider>().enabled = false;
 		gameObject.GetComponent<UISprite>().enabled = false;
+	}
+	//-------------------------
+	void OnDestroy(){
+		GameEventManager.TargetSelected -= TargetSelected;
 	}
 	//-------------------------
 }

@@ -8,10 +8,7 @@ public class TurnOffByTime : MonoBehaviour
 {
     public float FadeInSpeed = 2f, DisplayTime = 2f, FadeOutSpeed = 2f;
 
-    /// <summary>
-    /// Static, so every instance points at the widget of the last one to wake.
-    /// </summary>
-    static UIWidget lbl;
+    UIWidget lbl;
     Phase displayPhase;
 
     float fadeInLast, displayLast, fadeOutLast, DebugLblAlpha;

@@ -73,4 +73,8 @@ public class TwistController : MonoBehaviour
 			gameObject.GetComponent<UISprite>().enabled = false;
 		}
 		//-------------------------
+		void OnDestroy(){
+			GameEventManager.DisableZoomer -= PickBone;
+		}
+		//-------------------------
 }

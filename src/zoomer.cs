@@ -42,6 +42,8 @@ public class zoomer : MonoBehaviour {
     public static bool trIsAllowed = true;
     public static bool xAxisPos;
 	private float panDelay;
+    // The pan type a pinch found at its start, given back when it completes.
+    private PanType? panBeforePinch;
 
 
     static Action<TKPinchRecognizer> bg;
@@ -96,6 +98,7 @@ public class zoomer : MonoBehaviour {
             if (!SM.wasTransform)
             {
                 // Stops single-finger orbiting until the pinch completes.
+                if (panBeforePinch == null) panBeforePinch = TypeOfPan;
                 TypeOfPan = PanType.Transformation;
                 if (pitchRecognizer.deltaScale < 0)
                 {
@@ -119,8 +122,10 @@ public class zoomer : MonoBehaviour {
 
             if (!SM.wasTransform)
             {
-                TypeOfPan = PanType.Pan;
+                // A zoomer disabled before the pinch stays disabled.
+                TypeOfPan = panBeforePinch ?? PanType.Pan;
             }
+            panBeforePinch = null;
         };
         TouchKit.addGestureRecognizer(pitchRecognizer);
 

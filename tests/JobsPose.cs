@@ -79,13 +79,14 @@ public class JobsPose
     public void J04_posing_turns_bones_stores_the_frame_and_undoes_the_last_edit()
     {
         var (o, _) = Run($"show {Ch}\n{Pose}show {ArmL}\ndrag UI/SingleAnim/TwistBtn 0 30\ntap {Fr}NextFrameBtn\ntap {Fr}PrevFrameBtn" +
-            $"\nshow {ArmL}\nshow {Chest}\ndrag Character_1/2 100 0\nshow {Ch}\ntap {Fr}UndoBtn\nshow {Ch}\nshow {ArmL}");
+            $"\nshow {ArmL}\nshow {Chest}\ndrag Character_1/2 100 0\nshow {Ch}\ntap {Fr}UndoBtn\nshow {Ch}\nshow {ArmL}\n{Rep(2, "drag Character_1/2 100 0")}show {Ch}");
         // the arm turned towards its target, the chest twisted; both kept in frame 1 and by the undo
         Is(o, ArmL, "rot", "(0, 0, 93.83)", "(0, 30, 93.83)", "(0, 30, 93.83)");
         Is(o, Chest, "rot", "(0, 30, 0)");
         var at = Gets(o, Ch, "pos");
-        Assert.NotEqual(at[0], at[1]); // the whole figure moved,
+        Assert.Equal("(1.562, 4, 0)", at[1]); // the whole figure moved with the pointer (100 px at its depth),
         Assert.Equal(at[0], at[2]); // and the undo put it back
+        Assert.Equal("(2.525, 4, 0)", at[3]); // two more drags take it twice as far
     }
 
     [Fact]

@@ -34,10 +34,16 @@ public class JobsScene
         Assert.NotEqual(at[0], at[1]); // the start position was dragged
         Assert.NotEqual(at[1], at[2]); // the queue walked the path
         Is(o, Grid + "01/Mode", "sprite", "onPath");
-        Assert.NotEqual(Gets(o, node, "pos")[0], Get(o, node, "pos"));
+        Is(o, node, "pos", "(1.562, 3, 2)", "(4.128, 3, 2)"); // with the pointer: 200 px at its depth
         Is(o, Grid + "01/Name", "text", "Walk");
         Is(o, Grid + "02/Name", "text", "Walk"); // added from the files list
         Is(o, Grid[..^1], "children", "00,01,02", "00,01");
+
+        string d = NewDir(); // more files than the list's 6 buttons: 3 rows up shows the 4th to the 9th
+        Directory.CreateDirectory(d + "/Anims");
+        for (int i = 1; i < 10; i++) File.WriteAllBytes($"{d}/Anims/F{i}.a03", new byte[2]);
+        (o, _) = Run($"{Paths}tap UI/CallFilesBtn\ndrag {files}List/Grid/F1 0 150\nshow {files}List/Grid", d);
+        Is(o, files + "List/Grid", "children", "F4,F5,F6,F7,F8,F9");
     }
 
     [Fact]

@@ -156,7 +156,7 @@ public class RulesRun
     {
         // 01 walks a path, so 02, added while the figure stands at its start, faces along it; 03 faces 0
         string add = "tap UI/NewDelAnim/NewAnimBtn\n";
-        var (o, _) = Run($"{Paths}{add}tap {Grid}01\ntap {Grid}01/Mode\ndrag PathController_1/Node_2 200 100\ntap {Grid}01\n{add}tap {Grid}00\n{add}" +
+        var (o, _) = Run($"{Paths}{add}tap {Grid}01\ntap {Grid}01/Mode\ndrag PathController_1/Node_2 100 50\ntap {Grid}01\n{add}tap {Grid}00\n{add}" +
             $"tap {Grid}02\nshow Character_1\ntap {Grid}00\ntap UI/NewDelAnim/DelLastAnimBtn\ntap {Grid}02\nshow Character_1");
         Is(o, "Character_1", "rot", "(0, 350.714, 0)", "(0, 350.714, 0)");
     }

@@ -173,6 +173,7 @@ namespace UnityEngine
         {
             if (c is Transform) return;
             if (c is MonoBehaviour b && b.isOn) { b.isOn = false; Call(b, "OnDisable"); }
+            if (c is MonoBehaviour a && a.awoken) Call(a, "OnDestroy"); // only for scripts whose Awake ran, as Unity does
             c.go.comps.Remove(c);
             if (c is MonoBehaviour mb) behaviours.Remove(mb);
             c.destroyed = true;
