@@ -28,7 +28,7 @@ public class GrabFreeProp : MonoBehaviour {
 
             screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 
-            offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
+            offset = Body.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, screenPoint.z));
         }
     }
 
@@ -40,7 +40,7 @@ public class GrabFreeProp : MonoBehaviour {
 
             Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 
-            Vector3 point = Vector3.Lerp(Body.position, curPosition, 0.5f);
+            Vector3 point = curPosition;
             // Height is kept from before, so the pointer only moves the prop sideways.
             Body.position = new Vector3(point.x, Body.position.y, point.z);
 

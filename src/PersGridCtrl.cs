@@ -57,7 +57,7 @@ public class PersGridCtrl: MonoBehaviour
             _grid.Reposition();
 
             // Starts the grid shifted left by half the screen width; ScrollRepositorHoriz then
-            // keeps x near -cellWidth by recycling.
+            // keeps x between -cellWidth and 0 by recycling.
             gridGO.transform.localPosition = new Vector3(-Screen.width / 2f, gridGO.transform.localPosition.y,
                 gridGO.transform.localPosition.z);
 

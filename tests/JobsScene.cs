@@ -112,7 +112,7 @@ public class JobsScene
         const string l = "UI/Land/", back = "tap UI/EditModeBackBtn\n";
         string map = NewDir() + "/blocks.png";
         File.WriteAllBytes(map, Png(16, 16));
-        var (o, d) = Run($"{back}tap {l}TexturesBtn\ntap {l}Palette\ntap {l}AddBrickBtn\ntap {l}AddBrickBtn\ndrag BrickCursor/Handle 100 0\ntap {l}AddBrickBtn" +
+        var (o, d) = Run($"{back}tap {l}TexturesBtn\ntap {l}Palette\ntap {l}AddBrickBtn\ntap {l}AddBrickBtn\ndrag BrickCursor/Handle 100 0\nshow BrickCursor\ntap {l}AddBrickBtn" +
             $"\ntap {l}DelBrickBtn\ntap {l}DelBrickBtn\ntype {l}LandNameInput Hill\ntap {l}NewLandBtn\ntap {l}AddBrickBtn\ntap {l}BlockMapBtn\npick {map}\nshow {l}BlockMapBtn" +
             "\ntap UI/EditModeFwdBtn");
         // the new land wrote the one left: the cursor's column (10, 12) got two of the palette's middle brick
@@ -121,6 +121,7 @@ public class JobsScene
         int Cell(int x, int y, int z) => (x * 8 + y) * 20 + z;
         Assert.Equal(new byte[] { 45, 45, 0, 0, 0, 45 }, new[] { land[Cell(10, 1, 12)], land[Cell(10, 2, 12)], land[Cell(10, 3, 12)], land[Cell(11, 1, 12)],
             land[Cell(11, 0, 12)], hill[Cell(11, 1, 12)] });
+        Is(o, "BrickCursor", "pos", "(1.863, 3, 2.5)"); // moved with the pointer: 100 px at its depth
         Assert.True(File.Exists(d + "/ChunkMap.png"));
         Is(o, l + "BlockMapBtn", "sprite", "DelBtn");
 

@@ -125,7 +125,7 @@ public class RulesRun
     }
 
     [Fact]
-    public void Files_list_adds_the_file_chosen_though_the_names_shift()
+    public void Files_list_adds_the_file_chosen_though_the_names_shift_or_scroll()
     {
         const string f = "UI/Files/Browser/";
         // Walk chosen, then Run saved: it sorts before Walk and takes its button
@@ -134,6 +134,13 @@ public class RulesRun
             $"\nshow {f}List/Grid\ntap {f}AddAnimBtn\nshow {Grid}02/Name");
         Is(o, f + "List/Grid", "children", "Animation_0,Run,Walk,03,04,05");
         Is(o, Grid + "02/Name", "text", "Walk");
+
+        string d = NewDir(); // F3 chosen, then the list scrolled a row: F2 to F7 shown
+        Directory.CreateDirectory(d + "/Anims");
+        for (int i = 1; i < 10; i++) File.WriteAllBytes($"{d}/Anims/F{i}.a03", new byte[] { 0, 2 }.Concat(Frames(19, 30)).ToArray());
+        (o, _) = Run($"{Paths}tap UI/CallFilesBtn\ntap {f}List/Grid/F3\ndrag {f}List/Grid/F1 0 50\nshow {f}List/Grid\ntap {f}AddAnimBtn\nshow {Grid}01/Name", d);
+        Is(o, f + "List/Grid", "children", "F2,F3,F4,F5,F6,F7");
+        Is(o, Grid + "01/Name", "text", "F3");
     }
 
     [Fact]
