@@ -318,8 +318,6 @@ public class SM : MonoBehaviour
 							animFileMissing = true;
 						print (animFileFromScene + Constansts.AnimFileExtns01 + " or "+ animFileFromScene + Constansts.AnimFileExtns02 +" does NOT exist");
 						}
-						} else {
-							animFileMissing = false;
 						}
 						// Animations are shared by name across characters, so a name already in
 						// memory reuses its index instead of being loaded twice.
