@@ -24,7 +24,7 @@ public class AnimClass
     /// </summary>
     public void ReadAnimFromFile()
     {
-        bool legacy = false;
+        bool isExtns02File = false;
         int numBonesToRead;
 
         byte initType;
@@ -39,7 +39,7 @@ public class AnimClass
         else if (File.Exists(inPath + Constansts.AnimFileExtns02))
         {
             inPath += Constansts.AnimFileExtns02;
-            legacy = true;
+            isExtns02File = true;
             numBonesToRead = Constansts.ByteBoneNames.Length;
         }
         else
@@ -56,7 +56,7 @@ public class AnimClass
         GameEventManager.TriggerFramesCountChanged(framesCount);
 
         // Skips a header block of 3 floats, 3 bytes and 4 floats (31 bytes) that is not used here.
-        if (!legacy)
+        if (!isExtns02File)
         {
             b.ReadSingle();
             b.ReadSingle();

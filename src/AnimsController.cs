@@ -123,8 +123,8 @@ public class AnimsController : MonoBehaviour {
 				GameEventManager.TriggerFramesCountChanged(CurrAnimFramesCount);
 			}
 			if(wasPlay) {
-				bool anim = SM.GetAnimMovMode(AnimCtrlrID, currAnim);
-				if(anim == true) {
+				bool onPath = SM.GetAnimMovMode(AnimCtrlrID, currAnim);
+				if(onPath == true) {
 					SM.SetNodesPoses(AnimCtrlrID, SM.GetSplineStartPosInd(AnimCtrlrID, currAnim));
 					SetSplineResolution();
 					PathCtrlr.MoveObjOnSpline(smoothSplineResolution, this.transform, 1);
@@ -177,9 +177,9 @@ public class AnimsController : MonoBehaviour {
 		CollidersCtrlScript.CenterCollider = CharNumText.transform.GetComponent<Collider>();
 		foreach(Collider col in personColliders) {
 			// Each collider gets an NGUI marker that follows it on screen.
-			GameObject prop = NGUITools.AddChild(JointsDisplayPanel, JointDisplPrefab);
-			prop.name = col.name;
-			prop.GetComponent<UIFollowTarget>().target = col.transform;
+			GameObject jointDispl = NGUITools.AddChild(JointsDisplayPanel, JointDisplPrefab);
+			jointDispl.name = col.name;
+			jointDispl.GetComponent<UIFollowTarget>().target = col.transform;
 		}
 		if(SM.TrsBtnScript != null && personColliders.Length > 0)
 			SM.TrsBtnScript.target = personColliders[0].transform;

@@ -40,14 +40,14 @@ public class AnimsGridCtrlr : MonoBehaviour {
 	/// </summary>
 	public void CreateGrid(int charInd) {
 		if (charInd >= (SM.CharactersCount - 1)) {
-			AnimsGrid newSelfCtrlrScript = new AnimsGrid();
+			AnimsGrid newAnimsGrid = new AnimsGrid();
 			GameObject newGrid = NGUITools.AddChild(GridsAnchor, GridPrefab);
 
 			newGrid.name = "AnimGrid_" + SM.ActiveAnimController.ToString();
 			newGrid.transform.localPosition = new Vector3(startGridsPos.x, startGridsPos.y, 0); ;
-			newSelfCtrlrScript.GridGO = newGrid;
+			newAnimsGrid.GridGO = newGrid;
 
-			AnimGrids.Add(newSelfCtrlrScript);
+			AnimGrids.Add(newAnimsGrid);
 		}
 	}
 	public void RemoveAnimsBtns(int charInd) {

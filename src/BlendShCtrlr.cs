@@ -3,7 +3,7 @@ using UnityEngine;
 public class BlendShCtrlr : MonoBehaviour {
 
 	public SkinnedMeshRenderer[] Renderers;
-	float floatVar;
+	float blendWeight;
 	bool  isActivated;
 	bool up = true;
 
@@ -16,11 +16,11 @@ public class BlendShCtrlr : MonoBehaviour {
 
 			if (up)
 			{
-				if (floatVar < 99)
+				if (blendWeight < 99)
 				{
-					floatVar ++;
+					blendWeight ++;
 					foreach (SkinnedMeshRenderer ren in Renderers)
-						ren.SetBlendShapeWeight(0,floatVar);
+						ren.SetBlendShapeWeight(0,blendWeight);
 				}
 				else
 				{
@@ -29,11 +29,11 @@ public class BlendShCtrlr : MonoBehaviour {
 			}
 			else
 			{
-				if (floatVar > 1)
+				if (blendWeight > 1)
 				{
-					floatVar --;
+					blendWeight --;
 					foreach (SkinnedMeshRenderer ren in Renderers)
-						ren.SetBlendShapeWeight(0,floatVar);
+						ren.SetBlendShapeWeight(0,blendWeight);
 				}
 				else
 				{
@@ -45,9 +45,9 @@ public class BlendShCtrlr : MonoBehaviour {
 
 	}
 
-	public void OnActivate(bool actPrmtr)
+	public void OnActivate(bool activate)
 	{
-		isActivated = actPrmtr;
+		isActivated = activate;
 	}
 
 }

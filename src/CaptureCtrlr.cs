@@ -98,9 +98,9 @@ public class CaptureCtrlr : MonoBehaviour {
 	void CalculateFramesCount ( ){
 		framesInScene = 0;
 
-		foreach (AnimsController anim in SM.AnimsControllers) {
-			if( anim.gameObject.activeInHierarchy ){ 
-				int currAnimLenght = anim.TotalFrames;
+		foreach (AnimsController animsCtrlr in SM.AnimsControllers) {
+			if( animsCtrlr.gameObject.activeInHierarchy ){ 
+				int currAnimLenght = animsCtrlr.TotalFrames;
 				if( currAnimLenght > framesInScene ){
 					framesInScene = currAnimLenght;
 				}

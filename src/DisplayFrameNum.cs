@@ -9,7 +9,7 @@ public class DisplayFrameNum : MonoBehaviour {
         GameEventManager.FrameChanged += FrameChanged;
     }
 
-    void FrameChanged(int integer) {
-        labelToDisplay.text = integer.ToString();
+    void FrameChanged(int frameNum) {
+        labelToDisplay.text = frameNum.ToString();
     }
 }

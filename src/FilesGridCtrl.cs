@@ -192,8 +192,8 @@ public class FilesGridCtrl : MonoBehaviour
         lbl.transform.localScale = new Vector3(2, 2, 2);
         filesLebels.Add(lbl);
 
-        SetFileToProcessBtn sftpb = childItem.AddComponent<SetFileToProcessBtn>();
-        sftpb.FilesController = this;
+        SetFileToProcessBtn fileBtn = childItem.AddComponent<SetFileToProcessBtn>();
+        fileBtn.FilesController = this;
 
         childItem.AddComponent<UIDragScrollView>();
         childItem.SetActive(enabledBtn);
@@ -256,12 +256,12 @@ public class FilesGridCtrl : MonoBehaviour
     {
         for (int i = 0; i < filesLebels.Count; i++)
         {
-            int num = startFileIndex + i;
-            if (num < animFileNames.Count)
+            int fileIndex = startFileIndex + i;
+            if (fileIndex < animFileNames.Count)
             {
                 filesLebels[i].transform.parent.gameObject.SetActive(true);
-                filesLebels[i].transform.parent.name = animFileNames[num];
-                filesLebels[i].text = animFileNames[num];
+                filesLebels[i].transform.parent.name = animFileNames[fileIndex];
+                filesLebels[i].text = animFileNames[fileIndex];
             }
             else
             {

@@ -20,7 +20,7 @@ public class GetBrickFromWidget : MonoBehaviour {
 		textureHalfSize = new Vector2(uiTextureComp.width / 2f, uiTextureComp.height / 2f);
 		// Map cells are numbered from 1, row by row; an 8 by 8 grid gives 1 to 64. The widget then
 		// hides itself until it is called.
-		widgSizeDevided = new Vector2((float)uiTextureComp.width / (float)TextureResol, (float)uiTextureComp.height / (float)TextureResol);CalculateMapFromScratch ();gameObject.SetActive(false);}public virtual void CalculateMapFromScratch () {		byte b = 1;		map = new byte[TextureResol, TextureResol];		for(int i = 0; i < TextureResol ; i++) {			for(int j = 0; j < TextureResol; j++) {				map[i,j] = b;				b++;			}		}	}
+		widgSizeDevided = new Vector2((float)uiTextureComp.width / (float)TextureResol, (float)uiTextureComp.height / (float)TextureResol);CalculateMapFromScratch ();gameObject.SetActive(false);}public virtual void CalculateMapFromScratch () {		byte cellNum = 1;		map = new byte[TextureResol, TextureResol];		for(int i = 0; i < TextureResol ; i++) {			for(int j = 0; j < TextureResol; j++) {				map[i,j] = cellNum;				cellNum++;			}		}	}
 
 	void OnClick() {
 		RaycastHit hit;

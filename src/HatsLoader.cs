@@ -11,14 +11,14 @@ public class HatsLoader : MonoBehaviour
 
     private List<string> txtLines = new List<string>();
     private StringReader reader;
-    private TextAsset objsdata;
+    private TextAsset hatsData;
 
     void Awake()
     {
         SM.HatsStoreScript = this;
 
-        objsdata = Resources.Load("CapsDescriptions", typeof(TextAsset)) as TextAsset;
-        reader = new StringReader(objsdata.text);
+        hatsData = Resources.Load("CapsDescriptions", typeof(TextAsset)) as TextAsset;
+        reader = new StringReader(hatsData.text);
 
         if (reader == null)
         {
@@ -26,41 +26,41 @@ public class HatsLoader : MonoBehaviour
         }
         else
         {
-            string lineOfCode;
+            string line;
 
             // Lines starting with CommentStr are dropped before grouping, so comment lines do not
             // shift the three-line records.
-            while ((lineOfCode = reader.ReadLine()) != null)
+            while ((line = reader.ReadLine()) != null)
             {
-                if (lineOfCode.StartsWith(Constansts.CommentStr) == false)
+                if (line.StartsWith(Constansts.CommentStr) == false)
                 {
-                    txtLines.Add(lineOfCode);
+                    txtLines.Add(line);
                 }
             }
-            FillObjsStructs();
+            FillHatsInfos();
         }
         txtLines.Clear();
     }
 
-    void FillObjsStructs()
+    void FillHatsInfos()
     {
         // Entry 0 is always an empty "none" hat with one null material slot, so real hats start at
         // index 1.
-        PropInfoStruct s = new PropInfoStruct();
-        s.PropMeshResource = Constansts.none;
-        s.MtlsResources = new string[1];
-        HatsInfos.Add(s);
+        PropInfoStruct noneHat = new PropInfoStruct();
+        noneHat.PropMeshResource = Constansts.none;
+        noneHat.MtlsResources = new string[1];
+        HatsInfos.Add(noneHat);
 
         // Each hat takes three lines: mesh name, then materials split by SplitFieldChar; the third
         // line is not read. A line count that is not a multiple of three leaves i + 1 out of
         // range.
         for (int i = 0; i < txtLines.Count; i += 3)
         {
-            PropInfoStruct strct = new PropInfoStruct();
+            PropInfoStruct hatInfo = new PropInfoStruct();
 
-            strct.PropMeshResource = txtLines[i];
-            strct.MtlsResources = txtLines[i + 1].Split(Constansts.SplitFieldChar);
-            HatsInfos.Add(strct);
+            hatInfo.PropMeshResource = txtLines[i];
+            hatInfo.MtlsResources = txtLines[i + 1].Split(Constansts.SplitFieldChar);
+            HatsInfos.Add(hatInfo);
         }
     }
 }

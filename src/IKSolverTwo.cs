@@ -32,7 +32,7 @@ public class IKSolverTwo : MonoBehaviour
     public void Solve()
     {
         // The last joint is the end of the chain; an empty joints array throws here.
-        Transform endFT = joints[joints.Length - 1];
+        Transform endJoint = joints[joints.Length - 1];
 
         Vector3 currentPos = Vector3.zero;
         Vector3 targetPosition = Vector3.zero;
@@ -47,7 +47,7 @@ public class IKSolverTwo : MonoBehaviour
         int tries = 0;
 
         //get new position for the end bone in IKlist
-        endPos = endFT.position;
+        endPos = endJoint.position;
         //this loop will break when the distance to our target position is close by a certain amount set by "IK_POS_THRESH" or if the code tries over "MAX_IK_TRIES"
         while (tries < MAX_IK_TRIES && (endPos - target.position).sqrMagnitude > IK_POS_THRESH)
         {
@@ -59,7 +59,7 @@ public class IKSolverTwo : MonoBehaviour
             }
 
             currentPos = joints[jointIndex].position;
-            endPos = endFT.position;
+            endPos = endJoint.position;
 
             endVector = endPos - currentPos;
             targetVector = (target.position) - currentPos;

@@ -61,29 +61,29 @@ public class KadresGridCtrlr : MonoBehaviour
     }
 
     /// <summary>
-    /// fCount is a 1-based frame number; a button is created only when the list is shorter than
+    /// frameNum is a 1-based frame number; a button is created only when the list is shorter than
     /// that number, otherwise the existing one is moved back under the grid and shown.
     /// </summary>
-    void AddButtonOnGrid(GameObject go, int fCount)
+    void AddButtonOnGrid(GameObject go, int frameNum)
     {
-        if (btnsList.Count < fCount)
+        if (btnsList.Count < frameNum)
         {
-            CreateBtnOnGrid(go, fCount);
+            CreateBtnOnGrid(go, frameNum);
         }
         else
         {
-            btnsList[fCount - 1].transform.parent = go.transform;
-            btnsList[fCount - 1].SetActive(true);
+            btnsList[frameNum - 1].transform.parent = go.transform;
+            btnsList[frameNum - 1].SetActive(true);
         }
 
 
         grid.Reposition();
     }
 
-    void CreateBtnOnGrid(GameObject go, int fCount)
+    void CreateBtnOnGrid(GameObject go, int frameNum)
     {
         GameObject childItem = NGUITools.AddChild(go);
-        childItem.name = fCount.ToString();
+        childItem.name = frameNum.ToString();
 
         BoxCollider col = NGUITools.AddWidgetCollider(childItem);
         col.size = new Vector3(BtmWidth, BtmHeight, 1f);
@@ -125,21 +125,21 @@ public class KadresGridCtrlr : MonoBehaviour
     }
 
     /// <summary>
-    /// integer is a 1-based frame number. Labels are dimmed and this frame is fully lit only when
+    /// frameNum is a 1-based frame number. Labels are dimmed and this frame is fully lit only when
     /// the frame actually changes.
     /// </summary>
-    void FrameChanged(int integer)
+    void FrameChanged(int frameNum)
     {
-        if (integer - 1 != lastFrameLabel)
+        if (frameNum - 1 != lastFrameLabel)
         {
             foreach (var item in framesLebels)
             {
                 item.alpha = DigitAlpha;
             }
-            framesLebels[integer - 1].alpha = 1;
+            framesLebels[frameNum - 1].alpha = 1;
         }
 
-        lastFrameLabel = integer - 1;
+        lastFrameLabel = frameNum - 1;
     }
 
     void OnEnable()

@@ -7,11 +7,11 @@ public class MyUtils {
 	/// does not fit. For example, -0.123 with a step of 0.0615 gives 2.
 	/// </summary>
 	public static byte PackFloat(float offset , float step){
-		float tVal = offset / step;
-		if( tVal < 0 ){
-			tVal = -tVal;
+		float steps = offset / step;
+		if( steps < 0 ){
+			steps = -steps;
 		}
-		return (byte) (tVal + 0.5f);
+		return (byte) (steps + 0.5f);
 	}
 	
 	/// <summary>

@@ -12,7 +12,7 @@ public class ScreenShutBtn : MonoBehaviour
     public iOS_imgCtrlr IOS_procScript;//setup in editor only; send info to new scene, where to save output img/morphs
 
     string dirPath;
-    Texture2D tex1;
+    Texture2D shotTex;
     RenderTexture currentRT;
     Camera shCam;
     Camera mainCam;
@@ -35,12 +35,12 @@ public class ScreenShutBtn : MonoBehaviour
 
         if (WithAlpha)
         {
-            tex1 = new Texture2D(Screen.width, Screen.height, TextureFormat.ARGB32, false);
+            shotTex = new Texture2D(Screen.width, Screen.height, TextureFormat.ARGB32, false);
             GL.Clear(false, true, new Color(0.8f, 0.8f, 0.8f, 0.00f));
         }
         else
         {
-            tex1 = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+            shotTex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
             currentRT = RenderTexture.active;
         }
 
@@ -87,8 +87,8 @@ public class ScreenShutBtn : MonoBehaviour
             shCam.targetTexture = alphaCamRenderTexture;
             shCam.Render();
             RenderTexture.active = alphaCamRenderTexture;
-            tex1.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-            tex1.Apply();
+            shotTex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            shotTex.Apply();
 
             ShutCam.SetActive(false);
             mainCam.cullingMask = oldMask;
@@ -99,8 +99,8 @@ public class ScreenShutBtn : MonoBehaviour
         {
             RenderTexture.active = Camera.main.targetTexture;
             Camera.main.Render();
-            tex1.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
-            tex1.Apply();
+            shotTex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
+            shotTex.Apply();
             RenderTexture.active = currentRT;
         }
 
@@ -108,14 +108,14 @@ public class ScreenShutBtn : MonoBehaviour
         if (toPNG)
         {
             ext = ".png";
-            bytes = tex1.EncodeToPNG();
+            bytes = shotTex.EncodeToPNG();
         }
         else
         {
             ext = ".jpg";
-            bytes = tex1.EncodeToJPG(90);
+            bytes = shotTex.EncodeToJPG(90);
         }
-        Destroy(tex1);
+        Destroy(shotTex);
         Destroy(alphaCamRenderTexture);
 		
         SM.ScreenshotPath = dirPath + Constansts.Slash + SM.SceneName + Constansts.OutImgNm + (SM.AnimsControllers[SM.ActiveAnimController].CurrFrameNum + 1).ToString("00") + ext;

@@ -99,10 +99,10 @@ public class TrsRestorer : MonoBehaviour {
                 SM.CurrAnimController.EarBoneR.gameObject.SetActive(false);
                 SM.CurrAnimController.EarBoneL.gameObject.SetActive(false);
             } else {
-                var earsMesh1 = (Mesh)Resources.Load(Constansts.CharsResFolder + Constansts.Slash + CharsDefs[persType].MeshesResources[6], typeof(Mesh));
-                var earsMesh2 = (Mesh)Resources.Load(Constansts.CharsResFolder + Constansts.Slash + CharsDefs[persType].MeshesResources[7], typeof(Mesh));
-                SM.CurrAnimController.EarBoneR.GetComponent<MeshFilter>().sharedMesh = earsMesh1;
-                SM.CurrAnimController.EarBoneL.GetComponent<MeshFilter>().sharedMesh = earsMesh2;
+                var earMeshR = (Mesh)Resources.Load(Constansts.CharsResFolder + Constansts.Slash + CharsDefs[persType].MeshesResources[6], typeof(Mesh));
+                var earMeshL = (Mesh)Resources.Load(Constansts.CharsResFolder + Constansts.Slash + CharsDefs[persType].MeshesResources[7], typeof(Mesh));
+                SM.CurrAnimController.EarBoneR.GetComponent<MeshFilter>().sharedMesh = earMeshR;
+                SM.CurrAnimController.EarBoneL.GetComponent<MeshFilter>().sharedMesh = earMeshL;
                 // The ears share the same material list as GeoGOs[1].
                 SM.CurrAnimController.EarBoneR.GetComponent<MeshRenderer>().sharedMaterials =
                     sMrComp.sharedMaterials;
@@ -264,10 +264,10 @@ public class TrsRestorer : MonoBehaviour {
 	/// Field 0 holds the body order and field 1 holds the arms order.
 	/// </summary>
 	CharacterInfoStruct FillMtlsOrders (CharacterInfoStruct chInfoStruct, string[] inputStr) {
-		string[] arrStr = inputStr [0].Split (Constansts.SplitDigitChar);
-		chInfoStruct.BodyMtlsOrder = FillIntMtlsOrder (arrStr);
-		arrStr = inputStr [1].Split (Constansts.SplitDigitChar);
-		chInfoStruct.ArmsMtlsOrder = FillIntMtlsOrder (arrStr);
+		string[] orderEntries = inputStr [0].Split (Constansts.SplitDigitChar);
+		chInfoStruct.BodyMtlsOrder = FillIntMtlsOrder (orderEntries);
+		orderEntries = inputStr [1].Split (Constansts.SplitDigitChar);
+		chInfoStruct.ArmsMtlsOrder = FillIntMtlsOrder (orderEntries);
 		return chInfoStruct;
 	}
 
