@@ -40,9 +40,8 @@ public class GrabFreeProp : MonoBehaviour {
 
             Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 
-            Vector3 point = curPosition;
             // Height is kept from before, so the pointer only moves the prop sideways.
-            Body.position = new Vector3(point.x, Body.position.y, point.z);
+            Body.position = new Vector3(curPosition.x, Body.position.y, curPosition.z);
 
             // snap to floors
             topPos = new Vector3(Body.position.x, 20, Body.position.z);

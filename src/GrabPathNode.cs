@@ -38,13 +38,11 @@ public class GrabPathNode : MonoBehaviour {
 
             Vector3 curPosition = Camera.main.ScreenToWorldPoint(curScreenPoint) + offset;
 
-            Vector3 point = curPosition;
-
             // With snapping off the node follows the pointer freely in 3D, and the drag plane's
             // depth follows the camera.
             if (SM.SnapToFloor)
             {
-                transform.position = new Vector3(point.x, transform.position.y, point.z);
+                transform.position = new Vector3(curPosition.x, transform.position.y, curPosition.z);
 
                 // snap to floors
                 topPos = new Vector3(transform.position.x, 20, transform.position.z);
@@ -56,7 +54,7 @@ public class GrabPathNode : MonoBehaviour {
             }
             else
             {
-                transform.position = new Vector3(point.x, point.y, point.z);
+                transform.position = curPosition;
             }
 
             // Rebuilt after the move or snap, so the next frame starts from where the node is.

@@ -39,7 +39,7 @@ public class MenuCtrlr : MonoBehaviour
   {
     get
     {
-      return SM.TrsRestore.CharsDefs[(int)SM.CurrAnimController.PersType].TypeOfMap == MapType.mc;
+      return SM.TrsRestore.CharsDefs[SM.CurrAnimController.PersType].TypeOfMap == MapType.mc;
     }
   }
 

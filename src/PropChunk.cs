@@ -34,10 +34,8 @@ public class PropChunk
 
     public static void RotateMesh(Mesh origMesh, Quaternion qAngle)
     {
-        Vector3[] vertices = new Vector3[origMesh.vertices.Length];
-
         // The vertices getter returns a copy, so this builds a new array and writes it back.
-        vertices = origMesh.vertices;
+        Vector3[] vertices = origMesh.vertices;
 
         Vector3[] newVertices = new Vector3[vertices.Length];
         for (int i = 0; i < vertices.Length; i++)
@@ -48,16 +46,14 @@ public class PropChunk
         origMesh.vertices = newVertices;
     }
 
-    public static void ScaleMesh(Mesh origMesh, float scaleIncrem)
+    public static void ScaleMesh(Mesh origMesh, float scale)
     {
-        Vector3[] vertices = new Vector3[origMesh.vertices.Length];
-
-        vertices = origMesh.vertices;
+        Vector3[] vertices = origMesh.vertices;
 
         Vector3[] newVertices = new Vector3[vertices.Length];
         for (int i = 0; i < vertices.Length; i++)
         {
-            newVertices[i] = scaleIncrem * vertices[i];
+            newVertices[i] = scale * vertices[i];
         }
 
         origMesh.vertices = newVertices;
@@ -135,7 +131,7 @@ public class PropChunk
         // Integer division: this gives the row index of the brick, so it steps in whole uvStep
         // amounts.
         uvCorner.x += (brick / currMap.GetLength(0)) * uvStep;
-        uvCorner.y += (float)((float)brick / (float)currMap.GetLength(0));
+        uvCorner.y += (float)brick / currMap.GetLength(0);
         uvs.Add(uvCorner);
         uvs.Add(new Vector2(uvCorner.x, uvCorner.y + uvSize.y));
         uvs.Add(new Vector2(uvCorner.x + uvSize.x, uvCorner.y + uvSize.y));

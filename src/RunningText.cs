@@ -40,7 +40,7 @@ public class RunningText : MonoBehaviour
 
         // Example: 10 chars per second gives a delay of 0.1 s per step. charsPerSecond must not be
         // zero.
-        delay = 1f / (float)charsPerSecond;
+        delay = 1f / charsPerSecond;
     }
 
     void Update()

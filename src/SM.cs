@@ -295,11 +295,11 @@ public class SM : MonoBehaviour
 
 						string animFileFromScene;
 						AnimStruct anim = new AnimStruct ();
-						AnimClass ff = new AnimClass ();
+						AnimClass animData = new AnimClass ();
 
-						ff.IsSaved = true;
+						animData.IsSaved = true;
 				
-						ff.AnimName = fileAnimsIn.ReadString ();
+						animData.AnimName = fileAnimsIn.ReadString ();
 						anim.CyclesCount = fileAnimsIn.ReadByte ();
 						anim.InbetwCount = fileAnimsIn.ReadByte ();
 						anim.OnPath = fileAnimsIn.ReadBoolean ();
@@ -307,14 +307,14 @@ public class SM : MonoBehaviour
 						if (anim.OnPath) {
 							anim.PathID = fileAnimsIn.ReadByte ();
 						}
-						animFileFromScene =  Application.persistentDataPath + Constansts.Slash + Constansts.AnimsDir + Constansts.Slash + ff.AnimName;
+						animFileFromScene =  Application.persistentDataPath + Constansts.Slash + Constansts.AnimsDir + Constansts.Slash + animData.AnimName;
 						// If neither animation file exists, the entry is renamed to the
 						// lost-animation name and given default first frames, so the scene still
 						// loads.
 						animFileMissing = false;
 						if (!File.Exists (animFileFromScene+Constansts.AnimFileExtns01)) {
 							if(!File.Exists (animFileFromScene+Constansts.AnimFileExtns02)){
-							ff.AnimName = Constansts.LostAnimName;
+							animData.AnimName = Constansts.LostAnimName;
 							animFileMissing = true;
 						print (animFileFromScene + Constansts.AnimFileExtns01 + " or "+ animFileFromScene + Constansts.AnimFileExtns02 +" does NOT exist");
 						}
@@ -322,7 +322,7 @@ public class SM : MonoBehaviour
 						// Animations are shared by name across characters, so a name already in
 						// memory reuses its index instead of being loaded twice.
 						for (int k = 0; k < Anims.AnimsList.Count; k++) {
-							if (Anims.AnimsList [k].AnimName == ff.AnimName) {
+							if (Anims.AnimsList [k].AnimName == animData.AnimName) {
 								alreadyInMemory = true;
 								foundAnimInd = k;
 								break;
@@ -331,7 +331,7 @@ public class SM : MonoBehaviour
 						if (alreadyInMemory) {
 							anim.AnimId = foundAnimInd;
 						} else {
-							Anims.AnimsList.Add (ff);
+							Anims.AnimsList.Add (animData);
 							if (animFileMissing) {
 								Anims.AnimsList [Anims.AnimsList.Count - 1].AddFirstFrames ();
 							} else {
@@ -490,21 +490,20 @@ public class SM : MonoBehaviour
 			CharsGridScript.MarkSelCharBtn (charInd);
 		} else {
 			GameObject charInst;
-			charInst = (GameObject)Instantiate(PrefabS.CharacterPrefab);
+			charInst = Instantiate(PrefabS.CharacterPrefab);
 			// The new instance is expected to already be last in AnimsControllers at this point.
 			// CurrAnimController below depends on that.
 			ActiveAnimController = CharactersCount - 1;
 			charInst.transform.position = new Vector3 (1.2f * ActiveAnimController - slideDist, 3f, 0);
 			charInst.name = "Character_" + ActiveAnimController.ToString ();
 			AddPathStructForCharacter (charInd);
-			GameObject pathCtrlr = (GameObject)Instantiate (PrefabS.PathCtrlrPrefab);
+			GameObject pathCtrlr = Instantiate (PrefabS.PathCtrlrPrefab);
 			pathCtrlr.name = Constansts.PathCtrlrName + ActiveAnimController.ToString ();
 			charInst.GetComponent<AnimsController> ().PathCtrlr = pathCtrlr.GetComponent<PathController> ();
-			GameObject posController = (GameObject)Instantiate (PrefabS.CharPosPrefab);
+			GameObject posController = Instantiate (PrefabS.CharPosPrefab);
 			posController.name = Constansts.PosCtrlrName + ActiveAnimController.ToString ();
 			charInst.GetComponent<AnimsController> ().PosCtrlr = posController.GetComponent<CharPosCtrlr> ();
-			MeshController tempMeshController = CurrAnimController.gameObject.GetComponent<MeshController> ();
-			MeshControllers.Add (tempMeshController);
+			MeshControllers.Add (CurrAnimController.gameObject.GetComponent<MeshController> ());
 			// These appends keep the per-character lists the same length as AnimsControllers.
 			byte zeroByte = 0;
 			propTypes.Add (zeroByte);
@@ -535,8 +534,7 @@ public class SM : MonoBehaviour
 		// A path is added only for a character index past the existing paths. Revived characters
 		// keep their path entry.
 		if (charInd >= CharactersCount - 1) {
-			AnimsPath pathTemp = new AnimsPath ();
-			AnimsPaths.Add (pathTemp);
+			AnimsPaths.Add (new AnimsPath ());
 		}
 	}
 
@@ -661,21 +659,21 @@ public class SM : MonoBehaviour
 		int bInd = AnimBtnsCtrlr.AnimGrids [charID].AnimBtnScripts.Count;
 		int foundAnimInd = -1;
 		AnimStruct anim = new AnimStruct ();
-		AnimClass ff = new AnimClass ();
+		AnimClass animData = new AnimClass ();
 		if (AnimFilesCtrlr == null) {
-			ff.AnimName = Constansts.reservedAnimName + 0;
+			animData.AnimName = Constansts.reservedAnimName + 0;
 		} else {
-			ff.AnimName = Constansts.reservedAnimName + AnimFilesCtrlr.AnimFilesCount.ToString ();
+			animData.AnimName = Constansts.reservedAnimName + AnimFilesCtrlr.AnimFilesCount.ToString ();
 		}
-		foundAnimInd = Anims.CheckIfAnimInMemory (ff.AnimName);
+		foundAnimInd = Anims.CheckIfAnimInMemory (animData.AnimName);
 		if (foundAnimInd < 0) {
-			Anims.AnimsList.Add (ff);
+			Anims.AnimsList.Add (animData);
 			Anims.AnimsList [Anims.AnimsList.Count - 1].AddFirstFrames ();
 			anim.AnimId = Anims.AnimsList.Count - 1;
 		} else {
 			if (Anims.AnimsList.Count < 2) {
-				ff.AnimName = Constansts.reservedAnimName + (AnimFilesCtrlr.AnimFilesCount + 1).ToString ();
-			Anims.AnimsList.Add (ff);
+				animData.AnimName = Constansts.reservedAnimName + (AnimFilesCtrlr.AnimFilesCount + 1).ToString ();
+			Anims.AnimsList.Add (animData);
 			Anims.AnimsList [Anims.AnimsList.Count - 1].AddFirstFrames ();
 			anim.AnimId = Anims.AnimsList.Count - 1;
 			}else{
@@ -708,13 +706,12 @@ public class SM : MonoBehaviour
 			AnimsControllers [charInd].HandPropBoneR.GetComponent<MeshRenderer> ().enabled = false;
 		} else {
 			if (propTypes [charInd] > 99) {
-				int tempPropInd = propTypes [charInd] - 101;
-				if (UserSkinsCtrlr.GetPropsCount () > tempPropInd) {
+				int userPropInd = propTypes [charInd] - 101;
+				if (UserSkinsCtrlr.GetPropsCount () > userPropInd) {
 					AnimsControllers [charInd].HandPropBoneR.GetComponent<MeshRenderer> ().enabled = true;
 					MeshFilter meshFilter = AnimsControllers [charInd].HandPropBoneR.GetComponent<MeshFilter> ();
 					AnimsControllers [charInd].HandPropBoneR.GetComponent<Renderer> ().sharedMaterials = new Material[1] { UserSkinsCtrlr.UserPropMtl };
-					Texture2D tempTexture = UserSkinsCtrlr.GetPropTexture (tempPropInd);
-					PropChunk.ReadAndCreatePrChunk (meshFilter, tempTexture);
+					PropChunk.ReadAndCreatePrChunk (meshFilter, UserSkinsCtrlr.GetPropTexture (userPropInd));
 				} else {
 					DebugDisplay.DisplayText ("userProp deleted", Color.red, 2);
 				}
@@ -750,13 +747,12 @@ public class SM : MonoBehaviour
 			AnimsControllers [charInd].HandPropBoneL.GetComponent<MeshRenderer> ().enabled = false;
 		} else {
 			if (lHandPropTypes [charInd] > 99) {
-				int tempPropInd = lHandPropTypes [charInd] - 101;
-				if (UserSkinsCtrlr.GetPropsCount () > tempPropInd) {
+				int userPropInd = lHandPropTypes [charInd] - 101;
+				if (UserSkinsCtrlr.GetPropsCount () > userPropInd) {
 					AnimsControllers [charInd].HandPropBoneL.GetComponent<MeshRenderer> ().enabled = true;
 					MeshFilter meshFilter = AnimsControllers [charInd].HandPropBoneL.GetComponent<MeshFilter> ();
 					AnimsControllers [charInd].HandPropBoneL.GetComponent<Renderer> ().sharedMaterials = new Material[1] { UserSkinsCtrlr.UserPropMtl };
-					Texture2D tempTexture = UserSkinsCtrlr.GetPropTexture (tempPropInd);
-					PropChunk.ReadAndCreatePrChunk (meshFilter, tempTexture);
+					PropChunk.ReadAndCreatePrChunk (meshFilter, UserSkinsCtrlr.GetPropTexture (userPropInd));
 				} else {
 					DebugDisplay.DisplayText ("userProp deleted", Color.red, 2);
 				}
@@ -785,8 +781,7 @@ public class SM : MonoBehaviour
 	public static void TweakPropUV (float increm)
 	{
 		if (SetRtHandProp) {
-			float tempV = AnimsControllers [ActiveAnimController].HandPropBoneR.GetComponent<Renderer> ().material.mainTextureOffset.y;
-			float newV = tempV + increm;
+			float newV = AnimsControllers [ActiveAnimController].HandPropBoneR.GetComponent<Renderer> ().material.mainTextureOffset.y + increm;
 			if (newV > -0.5f && newV < 0.05f) {
 				AnimsControllers [ActiveAnimController].HandPropBoneR.GetComponent<Renderer> ().material.mainTextureOffset = new Vector2 (0, newV);
 			} else {
@@ -797,8 +792,7 @@ public class SM : MonoBehaviour
 				}
 			}
 		} else {
-			float tempV = AnimsControllers [ActiveAnimController].HandPropBoneL.GetComponent<Renderer> ().material.mainTextureOffset.y;
-			float newV = tempV + increm;
+			float newV = AnimsControllers [ActiveAnimController].HandPropBoneL.GetComponent<Renderer> ().material.mainTextureOffset.y + increm;
 			if (newV > -0.5f && newV < 0.05f) {
 				AnimsControllers [ActiveAnimController].HandPropBoneL.GetComponent<Renderer> ().material.mainTextureOffset = new Vector2 (0, newV);
 			} else {
@@ -891,7 +885,7 @@ public class SM : MonoBehaviour
 			FreeProp.GetChild (0).gameObject.GetComponent<MeshRenderer> ().sharedMaterials = tempMtls;
 			// Type 7 is scaled from the loaded image's aspect ratio. Every other type resets to
 			// unit scale.
-			if (TypeOfObject == 7) {
+			if (TypeOfObject == SpecKods.FlyBall) {
 				ReadPanoramaInfo ();
 			} else {
 				FreeProp.GetChild (0).localScale = new Vector3 (1, 1, 1);
@@ -1059,8 +1053,8 @@ public class SM : MonoBehaviour
 	public static bool GetAnimMovMode (int animCtrlrInd, int animId)
 	{
 
-		bool out_OnPath = AnimsControllers [animCtrlrInd].AnimStructs [animId].OnPath;
-		if (out_OnPath) {
+		bool onPath = AnimsControllers [animCtrlrInd].AnimStructs [animId].OnPath;
+		if (onPath) {
 			AnimsControllers [animCtrlrInd].PathCtrlr.IsActive = true;
 			AnimsControllers [animCtrlrInd].PosCtrlr.IsActive = false;
 		} else {
@@ -1068,7 +1062,7 @@ public class SM : MonoBehaviour
 			AnimsControllers [animCtrlrInd].PathCtrlr.IsActive = false;
 		}
 		GameEventManager.TriggerShowPaths (1);
-		return out_OnPath;
+		return onPath;
 	}
 
 	/// <summary>
@@ -1144,15 +1138,15 @@ public class SM : MonoBehaviour
 	/// </summary>
 	public static int GetSplineStartPosInd (int animCtrlrInd, int animInd)
 	{
-		int out_int = 0;
+		int startPosInd = 0;
 		if (AnimsControllers [animCtrlrInd].AnimStructs.Count > 1) {
 			for (int i = 0; i < animInd; i++) {
 				if (AnimsControllers [animCtrlrInd].AnimStructs [i].OnPath) {
-					out_int += 2;
+					startPosInd += 2;
 				}
 			}
 		}
-		return out_int;
+		return startPosInd;
 	}
 
 	public static void SetCycleCount (int increm)
@@ -1175,14 +1169,14 @@ public class SM : MonoBehaviour
 	{
 		int actInd = CurrAnimController.currentAnim;
 		AnimStruct act = CurrAnimController.AnimStructs [actInd];
-		int pauseCount = act.InbetwCount;
-		pauseCount += increm;
+		int inbetwCount = act.InbetwCount;
+		inbetwCount += increm;
 		// Inbetweens stay within 1..MaxInbetwCount. A valid change marks the scene as unsaved.
-		if (pauseCount > 0 && pauseCount <= Constansts.MaxInbetwCount) {
-			act.InbetwCount = pauseCount;
+		if (inbetwCount > 0 && inbetwCount <= Constansts.MaxInbetwCount) {
+			act.InbetwCount = inbetwCount;
 			CurrAnimController.AnimStructs [actInd] = act;
-			AnimBtnsCtrlr.SetInbetwCountText (pauseCount.ToString ());
-			AnimBtnsCtrlr.CurrAnimInbetwLbl.text = pauseCount.ToString();
+			AnimBtnsCtrlr.SetInbetwCountText (inbetwCount.ToString ());
+			AnimBtnsCtrlr.CurrAnimInbetwLbl.text = inbetwCount.ToString();
 
 
 			BtnsCtrlr.SaveSceneBtn.SetActive (true);
@@ -1203,14 +1197,14 @@ public class SM : MonoBehaviour
 	}
 
 	/// <summary>
-	/// CheckIfAnimUnused returns true while any character still references the name, so removal
+	/// CheckIfAnimUsed returns true while any character still references the name, so removal
 	/// only happens when nothing does. Higher AnimIds are shifted down by one so that they stay
 	/// valid after the list shrinks.
 	/// </summary>
 	public static void RemoveAnimation (int animInd)
 	{
 		string animName = Anims.AnimsList [animInd].AnimName;
-		if (!CheckIfAnimUnused (animName)) {
+		if (!CheckIfAnimUsed (animName)) {
 			foreach (AnimsController animCtrl in AnimsControllers) {
 				foreach (AnimStruct animStr in animCtrl.AnimStructs) {
 					
@@ -1374,7 +1368,7 @@ public class SM : MonoBehaviour
 		for (int i = 0; i < CharactersCount; i++) {
 			// Only the active character in animation edit mode reacts to the selection. All others
 			// hide their targets.
-			if (i == ActiveAnimController && EditMode == 0) {
+			if (i == ActiveAnimController && EditMode == EditModes.AnimationEdit) {
 				AnimsControllers [i].TargsHiderScript.TargetSelected (selectedTarg);
 			} else {
 				AnimsControllers [i].TargsHiderScript.HideOnPlay ();
@@ -1402,7 +1396,7 @@ public class SM : MonoBehaviour
 		}
 	}
 
-	public static bool CheckIfAnimUnused (string animName)
+	public static bool CheckIfAnimUsed (string animName)
 	{
 		foreach (AnimsController animCtrl in AnimsControllers) {
 			foreach (AnimStruct animStr in animCtrl.AnimStructs) {
@@ -1600,8 +1594,8 @@ public class SM : MonoBehaviour
 			texture2D.LoadImage (fileData);
 			// Point filtering keeps the tile texels sharp.
 			texture2D.filterMode = FilterMode.Point;
-			Chunk.meshRenderer.material.mainTexture = (Texture)texture2D;
-			TexturesSelectBtn.Render.material.mainTexture = (Texture)texture2D;
+			Chunk.meshRenderer.material.mainTexture = texture2D;
+			TexturesSelectBtn.Render.material.mainTexture = texture2D;
 			GetBrickFromWidget.uiTextureComp.mainTexture = texture2D;
 			GetChMapBtn.SetSpriteDel ();
 		}
@@ -1617,9 +1611,9 @@ public class SM : MonoBehaviour
 		print ("delete chunk map");
 		string chunkMapExtension = ChechChunkMap ();
 		if (chunkMapExtension != Constansts.none) {
-			string tempFile = Application.persistentDataPath + Constansts.Slash + Constansts.ChunkMap + chunkMapExtension;
-			if (File.Exists (tempFile)) {
-				File.Delete (tempFile);
+			string chunkMapFile = Application.persistentDataPath + Constansts.Slash + Constansts.ChunkMap + chunkMapExtension;
+			if (File.Exists (chunkMapFile)) {
+				File.Delete (chunkMapFile);
 			}
 			ResetChunkMap ();
 		}
@@ -1632,8 +1626,8 @@ public class SM : MonoBehaviour
 	{
 		userChunkMap = false;
 		Texture2D texture2D = (Texture2D)Resources.Load (Constansts.ChunkMap, typeof(Texture2D));
-		Chunk.meshRenderer.material.mainTexture = (Texture)texture2D;
-		TexturesSelectBtn.Render.material.mainTexture = (Texture)texture2D;
+		Chunk.meshRenderer.material.mainTexture = texture2D;
+		TexturesSelectBtn.Render.material.mainTexture = texture2D;
 		GetBrickFromWidget.uiTextureComp.mainTexture = texture2D;
 		GetChMapBtn.SetSpriteOpen ();
 	}

@@ -42,9 +42,9 @@ public class ScenesFileCtrlr : MonoBehaviour
         bool isInList = false;
 
         // Keeps scenesNames free of duplicates when the current scene is saved.
-        foreach (string msc in scenesNames)
+        foreach (string sceneName in scenesNames)
         {
-            if (msc == SM.SceneName)
+            if (sceneName == SM.SceneName)
             {
                 isInList = true;
                 break;
@@ -91,10 +91,9 @@ public class ScenesFileCtrlr : MonoBehaviour
 
         if (sceneFileInd < scenesNames.Count)
         {
-            // Comparing to 0 relies on the numeric value of the first SceneCreateModes member.
             // Re-opening the already loaded scene is hidden.
             if (scenesNames[sceneFileInd] != SM.SceneName
-                && sceneCreateMode != 0)
+                && sceneCreateMode != SceneCreateModes.Create)
             {
                 SM.BtnsCtrlr.ProcessSceneBtn.SetActive(true);
             }

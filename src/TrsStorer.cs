@@ -18,7 +18,7 @@ public class TrsStorer : MonoBehaviour {
 		pathOnly = Application.persistentDataPath;
 
 		path = pathOnly + Constansts.Slash + 
-			SM.TrsRestore.CharsDefs [(int)SM.CurrAnimController.PersType].TrsResourceName + fileExtens;
+			SM.TrsRestore.CharsDefs [SM.CurrAnimController.PersType].TrsResourceName + fileExtens;
 		
 		// Two extra slots past the rig's own bones hold the right and left foot IK targets.
 		bones = new Transform[SM.CurrAnimController.GetBones().Length + 2];

@@ -50,8 +50,8 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
         
         // The border is 20 units larger than the picture in each direction, so a 200x100 picture
         // sits in a 220x120 frame.
-        borderWidth = (int)(BtmWidth + 20);
-        borderHeight = (int)(BtmHeight + 20);
+        borderWidth = BtmWidth + 20;
+        borderHeight = BtmHeight + 20;
         _grid = gameObject.GetComponentInChildren<UIGrid>();
         gridGO = _grid.gameObject;
         UserSkinBtns = new List<SetUserSkinBtn>();
@@ -222,8 +222,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
                 // The entry is filled at once.
                 if (listPosition >= pngList.Count)
                 {
-                    Texture2D cachedTexture = null;
-                    pngList.Add(cachedTexture);
+                    pngList.Add(null);
                 }
                 Texture2D loadTexture = new Texture2D(2, 2);
                 loadTexture.LoadImage(bytes);
@@ -288,32 +287,32 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
     /// Buttons are reused by index. A new button is created only when the index reaches the current
     /// button count.
     /// </summary>
-    void CreateOrActivateBtn(GameObject go, int intParam, List<Texture2D> mapList)
+    void CreateOrActivateBtn(GameObject go, int btnIndex, List<Texture2D> mapList)
     {
-        if (intParam < UserSkinBtns.Count)
+        if (btnIndex < UserSkinBtns.Count)
         {
-            ActivateBtn(go, intParam, mapList);
+            ActivateBtn(go, btnIndex, mapList);
         }
         else
         {
-            CreateBtnOnGrid(go, intParam, mapList);
+            CreateBtnOnGrid(go, btnIndex, mapList);
         }
     }
 
-    void ActivateBtn(GameObject go, int intParam, List<Texture2D> mapList)
+    void ActivateBtn(GameObject go, int btnIndex, List<Texture2D> mapList)
     {
-        UserSkinBtns[intParam].transform.parent = go.transform;
-        UserSkinBtns[intParam].gameObject.SetActive(true);
-        UserSkinBtns[intParam].UITxtr.mainTexture = mapList[intParam];
-        UserSkinBtns[intParam].Txtre = mapList[intParam];
+        UserSkinBtns[btnIndex].transform.parent = go.transform;
+        UserSkinBtns[btnIndex].gameObject.SetActive(true);
+        UserSkinBtns[btnIndex].UITxtr.mainTexture = mapList[btnIndex];
+        UserSkinBtns[btnIndex].Txtre = mapList[btnIndex];
         switch (TypeOfItems)
         {
             case ItemsType.userSkins:
-                UserSkinBtns[intParam].UITxtr.width = BtmWidth;
+                UserSkinBtns[btnIndex].UITxtr.width = BtmWidth;
                 break;
             case ItemsType.userProps:
                 // Prop pictures are shown at half the width of skins.
-                UserSkinBtns[intParam].UITxtr.width = BtmWidth/2;
+                UserSkinBtns[btnIndex].UITxtr.width = BtmWidth/2;
                 break;
             default:
                 break;
@@ -321,10 +320,10 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
         
     }
 
-    void CreateBtnOnGrid(GameObject go, int intParam, List<Texture2D> mapList)
+    void CreateBtnOnGrid(GameObject go, int btnIndex, List<Texture2D> mapList)
     {
         GameObject aButtonGo = NGUITools.AddChild(go);
-        aButtonGo.name = intParam.ToString();
+        aButtonGo.name = btnIndex.ToString();
         BoxCollider iCollider = NGUITools.AddWidgetCollider(aButtonGo);
         // The collider matches the border rather than the picture, so the whole frame is
         // clickable.
@@ -340,7 +339,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
         colliderSprite.name = BorderSprite;
 
         UITexture iButtSkin = NGUITools.AddWidget<UITexture>(aButtonGo);
-        iButtSkin.mainTexture = mapList[intParam];
+        iButtSkin.mainTexture = mapList[btnIndex];
         switch (TypeOfItems)
         {
             case ItemsType.userSkins:
@@ -354,7 +353,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
         }
         
         iButtSkin.height = BtmHeight;
-        iButtSkin.name = mapList[intParam].name;
+        iButtSkin.name = mapList[btnIndex].name;
 
         // Lets drags on a button scroll the surrounding scroll view.
         aButtonGo.AddComponent<UIDragScrollView>();
@@ -364,7 +363,7 @@ public class UserSkinsGridCtrlr : MonoBehaviour {
         // The button's list index equals its grid position, and CreateOrActivateBtn relies on that
         // for reuse.
         UserSkinBtns.Add(iButton);
-        iButton.Txtre = mapList[intParam];
+        iButton.Txtre = mapList[btnIndex];
         iButton.skinGridCtrlScript = this;
         iButton.BG = colliderSprite;
     }
