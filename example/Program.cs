@@ -59,17 +59,17 @@ static class Program
 
     static void Run(string line)
     {
-        string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        string cmd = w[0];
-        if (cmd == "tap" && w.Length == 2) Tap(Touched(w[1]));
-        else if (cmd == "drag" && (w.Length == 4 || w.Length == 5))
-            Drag(Touched(w[1]), new Vector2(Num(w[2]), Num(w[3])), w.Length == 5 ? (int)Num(w[4]) : DefaultSteps);
-        else if (cmd == "type" && w.Length >= 2) Type(w[1], line.Substring(line.IndexOf(w[1], 4) + w[1].Length).Trim());
-        else if (cmd == "pick" && w.Length == 2) { EngineHost.AnswerPick(Path.GetFullPath(w[1])); Frames(SettleFrames); }
-        else if (cmd == "pan" && (w.Length == 3 || w.Length == 4)) Pan(new Vector2(Num(w[1]), Num(w[2])), w.Length == 4 ? (int)Num(w[3]) : 1);
-        else if (cmd == "pinch" && w.Length == 2) Pinch(Num(w[1]));
-        else if (cmd == "frames" && w.Length == 2) Frames((int)Num(w[1]));
-        else if (cmd == "show" && w.Length == 2) Console.WriteLine(Show(w[1]));
+        string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        string cmd = words[0];
+        if (cmd == "tap" && words.Length == 2) Tap(Touched(words[1]));
+        else if (cmd == "drag" && (words.Length == 4 || words.Length == 5))
+            Drag(Touched(words[1]), new Vector2(Num(words[2]), Num(words[3])), words.Length == 5 ? (int)Num(words[4]) : DefaultSteps);
+        else if (cmd == "type" && words.Length >= 2) Type(words[1], line.Substring(line.IndexOf(words[1], 4) + words[1].Length).Trim());
+        else if (cmd == "pick" && words.Length == 2) { EngineHost.AnswerPick(Path.GetFullPath(words[1])); Frames(SettleFrames); }
+        else if (cmd == "pan" && (words.Length == 3 || words.Length == 4)) Pan(new Vector2(Num(words[1]), Num(words[2])), words.Length == 4 ? (int)Num(words[3]) : 1);
+        else if (cmd == "pinch" && words.Length == 2) Pinch(Num(words[1]));
+        else if (cmd == "frames" && words.Length == 2) Frames((int)Num(words[1]));
+        else if (cmd == "show" && words.Length == 2) Console.WriteLine(Show(words[1]));
         else throw new Exception("unknown command: " + line);
     }
 

@@ -1,4 +1,4 @@
-// The host's part of the app's start: builds the scene Unity would load, runs the player loop and turns typed commands into touches.
+// The host's part of the app's start: the scene Unity would load, built in code with blank art.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -59,12 +59,12 @@ static class Scene
     // A text input whose submitted text goes to function of target (null: nothing but the value is kept).
     static UIInput TextInput(string name, GameObject parent, GameObject target, string function, string value = "")
     {
-        var i = Obj(name, parent, typeof(UIInput), typeof(BoxCollider), typeof(SubmitMessage)).GetComponent<UIInput>();
-        i.value = value;
-        var s = i.GetComponent<SubmitMessage>();
-        s.target = target;
-        s.functionName = function;
-        return i;
+        var input = Obj(name, parent, typeof(UIInput), typeof(BoxCollider), typeof(SubmitMessage)).GetComponent<UIInput>();
+        input.value = value;
+        var submit = input.GetComponent<SubmitMessage>();
+        submit.target = target;
+        submit.functionName = function;
+        return input;
     }
 
     static T Get<T>(GameObject go) where T : Component => go.GetComponent<T>();
@@ -390,10 +390,10 @@ static class Scene
         scenesCtrl.BgCollider = Get<BoxCollider>(menu.BG);
         Obj("RunningText", scenes, typeof(UILabel), typeof(RunningText)).GetComponent<UILabel>().text = "Pose the figures, add frames and press play.";
         var settings = Get<Settings>(sm);
-        settings.ShaderCheckbox = Get<UIToggle>(Widget("GhostShaderCheckbox", scenes, typeof(UIToggle), typeof(SavedOption)));
-        settings.CullOffMtlCheckbox = Get<UIToggle>(Widget("CullOffCheckbox", scenes, typeof(UIToggle), typeof(SavedOption)));
-        Get<SavedOption>(settings.ShaderCheckbox.gameObject).keyName = "NewGhostShader";
-        Get<SavedOption>(settings.CullOffMtlCheckbox.gameObject).keyName = "CullOffLandMtl";
+        settings.ShaderCheckbox = Get<UIToggle>(Widget("GhostShaderCheckbox", scenes, typeof(UIToggle), typeof(UISavedOption)));
+        settings.CullOffMtlCheckbox = Get<UIToggle>(Widget("CullOffCheckbox", scenes, typeof(UIToggle), typeof(UISavedOption)));
+        Get<UISavedOption>(settings.ShaderCheckbox.gameObject).keyName = "NewGhostShader";
+        Get<UISavedOption>(settings.CullOffMtlCheckbox.gameObject).keyName = "CullOffLandMtl";
         Button("InstallerBtn", scenes, android.gameObject, "ShowInstallerId");
         Widget("PaidVersionBtn", scenes, typeof(LookPaidVersionBtn));
         Widget("DownloadSampleBtn", scenes, typeof(ReadBytesWWW));
@@ -496,7 +496,7 @@ class SubmitMessage : MonoBehaviour
 }
 
 /// <summary>What the scene hangs on a settings checkbox (NGUI's saved option): its state kept in PlayerPrefs.</summary>
-class SavedOption : MonoBehaviour
+class UISavedOption : MonoBehaviour
 {
     public string keyName;
 

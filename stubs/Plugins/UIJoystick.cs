@@ -15,7 +15,7 @@ public class UIJoystick : MonoBehaviour
     void OnPress(bool pressed)
     {
         dragX = dragY = 0f;
-        if (!pressed) JoystickMovedEvent?.Invoke(new Vector2(0f, 0f));
+        if (!pressed) JoystickMovedEvent?.Invoke(Vector2.zero);
     }
 
     void OnDrag(Vector2 delta)

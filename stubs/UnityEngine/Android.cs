@@ -57,7 +57,7 @@ namespace UnityEngine
     public static partial class EngineHost
     {
         static string externalStorageDir;
-        internal static (string obj, string method)? pendingPick;
+        internal static (string objectName, string method)? pendingPick;
 
         // What the device answers for its external storage folder.
         public static string ExternalStorageDir
@@ -70,10 +70,10 @@ namespace UnityEngine
         public static void AnswerPick(string file)
         {
             if (pendingPick == null) { Console.WriteLine("AnswerPick: no gallery pick is pending"); return; }
-            var (obj, method) = pendingPick.Value;
+            var (objectName, method) = pendingPick.Value;
             pendingPick = null;
             AndroidJavaObject.pickedImagePath = file;
-            UnitySendMessage(obj, method, file);
+            UnitySendMessage(objectName, method, file);
         }
 
         // The Java side answers by object name and method, as UnitySendMessage does.

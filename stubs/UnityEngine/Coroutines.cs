@@ -56,12 +56,12 @@ namespace UnityEngine
                 try { more = e.MoveNext(); }
                 catch (Exception ex) { Report(ex); co.stack.Clear(); break; }
                 if (!more) { co.stack.Pop(); continue; }
-                object y = e.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                if (y is Coroutine other && other.done) continue;
-                co.wait = y;
+                object yielded = e.Current;
+                if (yielded is IEnumerator nested) { co.stack.Push(nested); continue; }
+                if (yielded is Coroutine other && other.done) continue;
+                co.wait = yielded;
                 co.frame = Time.frames;
-                if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
+                if (yielded is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
                 return;
             }
             co.done = true;

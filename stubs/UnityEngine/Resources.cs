@@ -51,10 +51,10 @@ namespace UnityEngine
                 EngineHost.MarkAsPrefab(go);
                 return go.AddComponent(type);
             }
-            var obj = (Object)Activator.CreateInstance(type, true);
-            obj.name = name;
-            if (obj is Material m) m.mainTexture = new Texture2D(2, 2) { name = name };
-            return obj;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            if (asset is Material m) m.mainTexture = new Texture2D(2, 2) { name = name };
+            return asset;
         }
 
         static string Existing(string file, params string[] extensions)
