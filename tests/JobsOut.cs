@@ -10,11 +10,11 @@ using Xunit;
 using static App;
 using static JobsPose;
 
-// Jobs J15..J21 of shared/jobs.md, each run through the example as a user runs it.
+// The screenshot, video, display, download, store, bone setup and message jobs, each run through the example as a user runs it.
 public class JobsOut
 {
     [Fact]
-    public void J15_screenshot_to_the_external_shots_folder_and_share()
+    public void Screenshot_to_the_external_shots_folder_and_share()
     {
         string ext = NewDir(), shot = ext + "/AnimItShots/Scene_00_imgs/Scene_00_fr_01.jpg";
         var (o, _) = Run("tap UI/ScreenshotBtn\ntap UI/ShareBtn", external: ext);
@@ -24,7 +24,7 @@ public class JobsOut
     }
 
     [Fact]
-    public void J16_record_writes_one_video_frame_per_step_of_the_longest_queue()
+    public void Record_writes_one_video_frame_per_step_of_the_longest_queue()
     {
         string ext = NewDir();
         Run($"tap {Fr}PlusFrameBtn\n{Paths}tap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/Anims/Ctrl/InbetwPlusBtn\ntap UI/PathsModeBtns/PlayOnceBtn(Clone)\nframes 300", external: ext);
@@ -34,7 +34,7 @@ public class JobsOut
     }
 
     [Fact]
-    public void J17_display_toggles_change_what_they_name_and_settings_are_kept()
+    public void Display_toggles_change_what_they_name_and_settings_are_kept()
     {
         const string s = "UI/SingleAnim/", box = "UI/Menu/Scenes/GhostShaderCheckbox";
         var (o, d) = Run($"show Land\ntap UI/LightBtn\nshow Light\ntap UI/ParticlesBtn\nshow Particles\ntap UI/FlatShaderBtn\nshow Character_1/body_geo\ntap {s}JointsBtn" +
@@ -55,7 +55,7 @@ public class JobsOut
     }
 
     [Fact]
-    public void J18_sample_animation_is_downloaded_into_the_data_folder()
+    public void Sample_animation_is_downloaded_into_the_data_folder()
     {
         var server = new TcpListener(IPAddress.Loopback, 0);
         server.Start();
@@ -79,7 +79,7 @@ public class JobsOut
     }
 
     [Fact]
-    public void J19_store_link_and_installer_readout()
+    public void Store_link_and_installer_readout()
     {
         string ext = NewDir(), readout = $"tap {Scn}InstallerBtn\nshow UI/Message\n";
         var (o, _) = Run($"show UI/LinkPlace\n{Menu}tap {Scn}PaidVersionBtn\n{readout}{readout}{readout}", external: ext);
@@ -89,7 +89,7 @@ public class JobsOut
     }
 
     [Fact]
-    public void J20_bone_setup_writer_saves_the_bones_local_positions()
+    public void Bone_setup_writer_saves_the_bones_local_positions()
     {
         var (_, d) = Run("tap UI/TrsSetup/SaveTrsBtn(Clone)");
         // 19 bones and the two foot targets, where the figure's bone file put them
@@ -97,7 +97,7 @@ public class JobsOut
     }
 
     [Fact]
-    public void J21_message_fades_in_and_out_and_running_text_types_itself()
+    public void Message_fades_in_and_out_and_running_text_types_itself()
     {
         var (o, _) = Run($"tap UI/SaveSceneBtn\n{Rep(15, "show UI/Message", "frames 10")}{Menu}{Rep(3, "frames 10", $"show {Scn}RunningText")}");
         Assert.Equal("scene Scene_00 saved", Get(o, "UI/Message", "text"));

@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 using static App;
 
-// Jobs J1..J7 of shared/jobs.md, each run through the example as a user runs it.
+// The start, scene, posing, frame and play jobs, each run through the example as a user runs it.
 public class JobsPose
 {
     public const string Ch = "Character_1/floor_Bone/spine_Bone", Chest = Ch + "/chest_Bone", ArmL = Chest + "/upper_arm_Bone_L",
@@ -12,7 +12,7 @@ public class JobsPose
         Pose = "drag Character_1/lHandTarg 60 80\n", Menu = "tap UI/CallMenuBtn\n", Paths = "tap UI/EditModeFwdBtn\n";
 
     [Fact]
-    public void J01_start_makes_a_first_scene_then_offers_the_saved_one()
+    public void Start_makes_a_first_scene_then_offers_the_saved_one()
     {
         var (o, d) = Run($"show {Scn}SceneNameInput\nshow Character_1\nshow UI/SingleAnim/Frames/Grid/2\nshow UI/Message\nshow Ghost_0\nshow UI/CharTargetBtn" +
             $"\nshow UI/Navig\nshow {Num}\nshow UI/SingleAnim/AnimNameDispl/AnimNameLbl\ntap UI/SaveSceneBtn");
@@ -34,7 +34,7 @@ public class JobsPose
     }
 
     [Fact]
-    public void J02_scenes_browser_creates_a_named_scene_and_opens_either()
+    public void Scenes_browser_creates_a_named_scene_and_opens_either()
     {
         var (o, d) = Run($"tap UI/SaveSceneBtn\n{Menu}type {Scn}SceneNameInput Second\ntap {Scn}ProcessBtn\nshow Character_1\ntap UI/SaveSceneBtn");
         Is(o, "Character_1", "active", "False"); // a new scene has one character
@@ -58,7 +58,7 @@ public class JobsPose
     }
 
     [Fact]
-    public void J03_save_writes_scene_and_animations_that_read_back_the_same()
+    public void Save_writes_scene_and_animations_that_read_back_the_same()
     {
         const string next = "tap UI/Menu/PanelNav/NextPanelBtn\n";
         string show = $"show {ArmL}\nshow {Hat}\nshow {PropR}";
@@ -76,7 +76,7 @@ public class JobsPose
     }
 
     [Fact]
-    public void J04_posing_turns_bones_stores_the_frame_and_undoes_the_last_edit()
+    public void Posing_turns_bones_stores_the_frame_and_undoes_the_last_edit()
     {
         var (o, _) = Run($"show {Ch}\n{Pose}show {ArmL}\ndrag UI/SingleAnim/TwistBtn 0 30\ntap {Fr}NextFrameBtn\ntap {Fr}PrevFrameBtn" +
             $"\nshow {ArmL}\nshow {Chest}\ndrag Character_1/2 100 0\nshow {Ch}\ntap {Fr}UndoBtn\nshow {Ch}\nshow {ArmL}\n{Rep(2, "drag Character_1/2 100 0")}show {Ch}");
@@ -90,7 +90,7 @@ public class JobsPose
     }
 
     [Fact]
-    public void J05_frames_insert_halfway_step_go_to_and_delete()
+    public void Frames_insert_halfway_step_go_to_and_delete()
     {
         var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\nshow {Num}\nshow {ArmL}\ntap {Fr}NextFrameBtn" +
             $"\nshow {Num}\nshow {ArmL}\ntap UI/SingleAnim/Frames/Grid/1\nshow {Num}\nshow {ArmL}\ntap {Fr}DeleteFrameBtn\nshow UI/SingleAnim/Frames/3\nshow {Num}");
@@ -100,7 +100,7 @@ public class JobsPose
     }
 
     [Fact]
-    public void J06_copy_paste_mirror_and_zero_pose()
+    public void Copy_paste_mirror_and_zero_pose()
     {
         const string menu = "tap UI/SingleAnim/PosesMenuBtn\ntap " + Poses;
         var (o, _) = Run($"{Pose}{menu}CopyPoseBtn\ntap {Fr}NextFrameBtn\nshow {ArmL}\ntap {Poses}PastePoseBtn\nshow {ArmL}" +
@@ -110,7 +110,7 @@ public class JobsPose
     }
 
     [Fact]
-    public void J07_play_stepped_or_smooth_and_counts_in_range()
+    public void Play_stepped_or_smooth_and_counts_in_range()
     {
         const string cnt = "tap UI/Anims/Ctrl/", btn = "UI/Anims/Grids/AnimGrid_1/00/";
         var (o, _) = Run($"{Pose}tap UI/PlayBtn\n{Rep(16, "frames 1", "show " + ArmL)}tap UI/PlayBtn\ntap UI/EditModeFwdBtn" +

@@ -3,14 +3,14 @@ using Xunit;
 using static App;
 using static JobsPose;
 
-// Jobs J8..J14 of shared/jobs.md, each run through the example as a user runs it.
+// The ghost, queue, character, menu, user item, terrain and camera jobs, each run through the example as a user runs it.
 public class JobsScene
 {
     public const string Grid = "UI/Anims/Grids/AnimGrid_1/", M = "UI/Menu/", Next = "tap UI/Menu/PanelNav/NextPanelBtn\n", Item = "tap UI/Menu/Items/Grid/",
         Arm0 = "Character_0/floor_Bone/spine_Bone/chest_Bone/upper_arm_Bone_", Prop0 = Arm0 + "R/forearm_Bone_R/rHandProp";
 
     [Fact]
-    public void J08_ghosts_show_the_neighbouring_frames()
+    public void Ghosts_show_the_neighbouring_frames()
     {
         const string g = "/floor_Bone/spine_Bone/chest_Bone/upper_arm_Bone_L";
         var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {Fr}GhostPrevBtn\ntap {Fr}GhostNextBtn\nshow {Num}" +
@@ -23,7 +23,7 @@ public class JobsScene
     }
 
     [Fact]
-    public void J09_animation_queue_names_paths_and_start_positions()
+    public void Animation_queue_names_paths_and_start_positions()
     {
         const string node = "PathController_1/Node_2", files = "UI/Files/Browser/";
         var (o, _) = Run($"{Paths}tap {Grid}00\nshow Character_1\ndrag PosController_1 100 0\nshow Character_1\ntap UI/NewDelAnim/NewAnimBtn" +
@@ -47,7 +47,7 @@ public class JobsScene
     }
 
     [Fact]
-    public void J10_characters_add_up_to_four_select_and_delete()
+    public void Characters_add_up_to_four_select_and_delete()
     {
         const string add = "UI/Chars/AddCharBtn", del = "UI/Chars/DelCharBtn", frames = "UI/SingleAnim/Frames/Grid", name = "UI/SingleAnim/AnimNameDispl/AnimNameLbl";
         var (o, _) = Run($"{Pose}tap {Fr}PlusFrameBtn\ntap {add}\nshow {frames}\nshow {name}\nshow {Num}\ntap {add}\nshow {add}\nshow Character_3\ntap Character_3/4" +
@@ -64,7 +64,7 @@ public class JobsScene
     }
 
     [Fact]
-    public void J11_menu_items_change_character_and_object()
+    public void Menu_items_change_character_and_object()
     {
         string img = NewDir() + "/wide.png", hat = "Character_0/floor_Bone/spine_Bone/chest_Bone/neck_Bone/head_Bone/hat", size = $"tap {M}SizeTweak/SizePlusBtn\n";
         File.WriteAllBytes(img, Png(4, 2));
@@ -87,7 +87,7 @@ public class JobsScene
     }
 
     [Fact]
-    public void J12_user_skins_and_props_from_the_gallery()
+    public void User_skins_and_props_from_the_gallery()
     {
         string dir = NewDir(), us = M + "UserSkins/";
         File.WriteAllBytes(dir + "/skin.png", Png(64, 32));
@@ -107,7 +107,7 @@ public class JobsScene
     }
 
     [Fact]
-    public void J13_terrain_bricks_lands_and_user_block_map()
+    public void Terrain_bricks_lands_and_user_block_map()
     {
         const string l = "UI/Land/", back = "tap UI/EditModeBackBtn\n";
         string map = NewDir() + "/blocks.png";
@@ -137,7 +137,7 @@ public class JobsScene
     }
 
     [Fact]
-    public void J14_camera_orbits_moves_and_zooms_within_limits()
+    public void Camera_orbits_moves_and_zooms_within_limits()
     {
         const string nav = "UI/Navig/", cam = "CamRig/CamPitch/MainCamera";
         var (o, _) = Run($"{Paths}pinch 40\npinch 40\nshow {cam}\npinch -130\npinch -130\nshow {cam}\npan 100 0\nshow CamRig\npan 0 100 2\nshow CamRig" +

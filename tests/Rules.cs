@@ -102,7 +102,7 @@ public class Rules
     {
         // prop scales step by PropScaleStep from 1, texture offsets by -V_offsetStep; a scene file keeps each in a byte
         void Check(float v, float step) => Assert.Equal(Math.Abs(v), MyUtils.UnPackByte(MyUtils.PackFloat(v, step), step), 3);
-        for (float up = 1, down = 1; up < Constansts.PropMaxScale; up += 0.1f, down -= 0.1f)
+        for (float up = 1, down = 1; up < Constansts.PropMaxScale; up += Constansts.PropScaleStep, down -= Constansts.PropScaleStep)
         {
             Check(up, Constansts.PropScaleStep);
             if (down > Constansts.PropMinScale) Check(down, Constansts.PropScaleStep);

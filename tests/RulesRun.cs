@@ -72,9 +72,9 @@ public class RulesRun
     [Fact]
     public void Path_nodes_stay_with_their_animation()
     {
-        const string a = "UI/Anims/Grids/AnimGrid_1/", n = "PathController_1/Node_2";
-        var (o, _) = Run($"{Paths}tap UI/NewDelAnim/NewAnimBtn\ntap UI/NewDelAnim/NewAnimBtn\ntap {a}02/Mode\ntap {a}02\ndrag {n} 200 0\nshow {n}" +
-            $"\ntap {a}00/Mode\ntap {a}02\nshow {n}");
+        const string n = "PathController_1/Node_2";
+        var (o, _) = Run($"{Paths}tap UI/NewDelAnim/NewAnimBtn\ntap UI/NewDelAnim/NewAnimBtn\ntap {Grid}02/Mode\ntap {Grid}02\ndrag {n} 200 0\nshow {n}" +
+            $"\ntap {Grid}00/Mode\ntap {Grid}02\nshow {n}");
         var end = Gets(o, n, "pos");
         Assert.Equal(end[0], end[1]); // the third animation still ends where it was dragged
     }
@@ -96,9 +96,9 @@ public class RulesRun
     [Fact]
     public void Prop_and_hat_scales_stay_in_their_open_ranges()
     {
-        string size = "tap UI/Menu/SizeTweak/Size", next = "tap UI/Menu/PanelNav/NextPanelBtn\n";
-        var (o, _) = Run($"{Menu}{next}{next}frames 10\ntap UI/Menu/Items/Grid/stick\n{Rep(15, size + "PlusBtn")}{Rep(30, size + "MinusBtn")}" +
-            $"{next}{next}{next}frames 10\ntap UI/Menu/Items/Grid/cap\n{Rep(12, size + "PlusBtn")}show {Hat}\n{Rep(25, size + "MinusBtn")}show {Hat}");
+        string size = "tap UI/Menu/SizeTweak/Size";
+        var (o, _) = Run($"{Menu}{Next}{Next}frames 10\ntap UI/Menu/Items/Grid/stick\n{Rep(15, size + "PlusBtn")}{Rep(30, size + "MinusBtn")}" +
+            $"{Next}{Next}{Next}frames 10\ntap UI/Menu/Items/Grid/cap\n{Rep(12, size + "PlusBtn")}show {Hat}\n{Rep(25, size + "MinusBtn")}show {Hat}");
         // SM.SetPropScale prints the right hand's scale after each step
         var inv = CultureInfo.InvariantCulture;
         var scales = o.Split('\n').Where(l => float.TryParse(l, NumberStyles.Float, inv, out _)).Select(l => float.Parse(l, inv)).ToList();
